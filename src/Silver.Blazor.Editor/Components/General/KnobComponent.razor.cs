@@ -1,0 +1,53 @@
+using System;
+using Microsoft.AspNetCore.Components;
+using Silver.Blazor.ExtendedServices;
+
+namespace Silver.Blazor.Editor.Components.General
+{
+    public partial class KnobComponent : SilverSolutionComponentBase
+    {
+        public bool ShowInput { get; set; }
+
+        protected override void OnInitialized()
+        {
+            this.ID = Guid.NewGuid().ToString();
+        }
+
+        public string ID { get; set; }
+        protected override void OnAfterRender(bool firstRender)
+        {
+            if (firstRender)
+            {
+                this.silverJsHandler.WatchKnobRolling(ID);
+            }
+        }
+
+        [Parameter]
+        public decimal Value { get; set; }
+
+        [Parameter]
+        public EventCallback<decimal> ValueChanged { get; set; }
+
+        [Parameter]
+        public EventCallback<decimal> OnValueChange { get; set; }
+
+        private void HandleValueChange(decimal newVal)
+        {
+            if (Value != newVal)
+            {
+                Value = newVal;
+                ValueChanged.InvokeAsync(newVal);
+                OnValueChange.InvokeAsync(newVal);
+            }
+        }
+
+        private void HandleValueChange(ChangeEventArgs v)
+        {
+            decimal newVal = Convert.ToDecimal(v.Value);
+            HandleValueChange(newVal);
+        }
+
+        [Inject]
+        private ISilverJsHandler silverJsHandler { get; set; }
+    }
+}

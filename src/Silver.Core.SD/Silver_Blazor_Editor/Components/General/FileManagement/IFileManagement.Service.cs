@@ -1,0 +1,12 @@
+using Silver.Blazor.Editor.Models.FileManagement;
+
+namespace Silver.Blazor.Editor.Components.General.FileManagement
+{
+    public interface IFileManagementService
+    {
+        bool CheckRootDirectory(string path);
+        List<string> GetDirectories(string path);
+        List<string> GetFiles(string path);
+        void DeHighlightDirectories(List<DirectoryEditModel> directories);
+    }
+}

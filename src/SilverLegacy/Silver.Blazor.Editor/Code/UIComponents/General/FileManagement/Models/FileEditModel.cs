@@ -1,0 +1,6 @@
+namespace Silver.Blazor.Editor.Components.General.FileManagement
+{
+    public class FileEditModel : BaseFilesEditModel
+    {
+    }
+}
