@@ -1,9 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
-using Silver.Blazor.Core.Services;
-using Silver.Models.File;
-using Silver.Services.Service.File;
 
 namespace Silver.Blazor.Editor.Components.General.FileManagement;
 public class FileViewerDirectoryListComponent : SilverSolutionComponentBase, IDisposable

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using System.Xml.Serialization;
 using Microsoft.Extensions.DependencyInjection;
 using Silver.Blazor.Editor.Models.ODataEditModel;
-using Silver.Security;
 using Silver.Services;
 using Silver.Services.Authorizations;
 

@@ -11,7 +11,6 @@ namespace Silver.Blazor.Editor.Components.General
     using System.Collections.Generic;
     using System.Linq.Expressions;
     using Syncfusion.Blazor.DropDowns;
-    using Silver.Models.Extensions;
     using System.Linq;
     /// <summary>
     /// Code behind for ActionVariableDropdownList component 

@@ -4,7 +4,6 @@ using Silver.Blazor.Editor.Data;
 using Silver.Blazor.Editor.Services;
 using Silver.Models.EditModel;
 using Silver.Models.ViewModels;
-using Silver.Utils;
 using Syncfusion.Blazor.DropDowns;
 using System.ComponentModel;
 using System.Linq.Expressions;

@@ -1,7 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
-using Silver.BusinessControllers;
 using Silver.BusinessEntities;
 using Silver.Models;
 using Silver.Models.EditModel;
@@ -74,7 +73,7 @@ public class SecurityPropertiesDropdown : SilverSolutionComponentBase
         base.StateHasChanged();
     }
 
-    private bool propertyIsAvailable(Silver.Models.EditModel.BusinessEntity.Property property)
+    private bool propertyIsAvailable(Silver.Models.EditModel.Property property)
     {
         if (OnlySearchableFields && (property.Search.SearchField == null || property.Search.SearchField == "false"))
         {

@@ -1,13 +1,9 @@
 using Silver.Application;
 using Silver.Blazor.Editor.Services;
-using Silver.Models.ControllerActionsOperations;
 using Silver.Models.EditModel;
 using Silver.Models.EditModel.BusinessEntity;
-using Silver.Models.EditModel.Core;
-using Silver.Messages;
 using Silver.Models;
 using Silver.Models.ViewModels;
-using Silver.Security;
 using Syncfusion.Blazor.Navigations;
 
 namespace Silver.Blazor.Editor.Data

@@ -5,7 +5,6 @@ using Silver.Configuration;
 using Silver.Services;
 using Silver.Blazor.Editor.Data;
 using Blazored.Toast.Services;
-using Silver.Blazor.Editor.Services.Client;
 
 namespace Silver.Blazor.Editor.Services
 {

@@ -1,7 +1,6 @@
 using Blazored.Toast.Services;
 using Microsoft.AspNetCore.Components;
 using Silver.Blazor.ExtendedServices;
-using Silver.Security;
 using Syncfusion.Blazor.Grids;
 using System;
 using System.Collections.Generic;

@@ -1,8 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Silver.Blazor.Editor.Services;
-using Silver.Core.Log4NetLogger;
-using Silver.Core.MandatoryFunctions;
 using Silver.Models.ViewModels;
 using Silver.Services.EditorServices;
 using Syncfusion.Blazor.DropDowns;

@@ -1,8 +1,8 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
-using Silver.Blazor.Core;
 using System.Threading.Tasks;
+using static Silver.Blazor.Editor.Components.General.IconPicker.IconPicker;
 
 namespace Silver.Blazor.Editor.Components.General.IconPicker
 {

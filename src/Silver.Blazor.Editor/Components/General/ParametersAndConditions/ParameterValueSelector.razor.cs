@@ -1,6 +1,5 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Silver.Blazor.Core;
 using Silver.Blazor.Editor.Components.General.SilverVariable;
 using Silver.Blazor.Editor.Components.Solution.BusinessEntityComp;
 using Silver.Models.Actions;

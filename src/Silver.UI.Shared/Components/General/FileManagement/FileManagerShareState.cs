@@ -1,5 +1,3 @@
-using Silver.Application.Shared.General;
-using Silver.Blazor.Core.Laguages;
 using Microsoft.AspNetCore.Components;
 using System;
 using System.Collections.Generic;

@@ -4,6 +4,7 @@ using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Silver.Models.Template;
+using Silver.Services.EditorServices;
 using Syncfusion.Blazor.DropDowns;
 
 namespace Silver.Blazor.Editor.Components.Solution.Cards.Utils;

@@ -1,4 +1,3 @@
-using Silver.Application.Shared.General;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using System.Collections.Generic;

@@ -1,5 +1,3 @@
-using Silver.Blazor.Editor.Models.FileManagement;
-
 namespace Silver.Blazor.Editor.Components.General.FileManagement
 {
     public interface IFileManagementService

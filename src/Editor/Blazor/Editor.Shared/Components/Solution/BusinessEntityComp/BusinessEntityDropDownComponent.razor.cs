@@ -1,6 +1,4 @@
-using Silver.Blazor.Editor.Pages.Solution;
 using Microsoft.AspNetCore.Components;
-using Silver.Blazor.Shared.Components;
 using Syncfusion.Blazor.DropDowns;
 using Silver.Models.EditModel.BusinessEntity;
 using System.Linq.Expressions;

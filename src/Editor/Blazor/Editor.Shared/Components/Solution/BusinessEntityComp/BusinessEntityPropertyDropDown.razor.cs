@@ -2,8 +2,6 @@ using Blazored.Toast.Services;
 using Silver.Services;
 
 using Microsoft.AspNetCore.Components;
-using Silver.Blazor.Editor.Pages.Solution;
-using Silver.Blazor.Shared.Components;
 using Syncfusion.Blazor.DropDowns;
 using Silver.Models.EditModel.BusinessEntity;
 using Silver.Models.ViewModels;

@@ -2,7 +2,6 @@ using Microsoft.AspNetCore.Components;
 using Silver.Models.EditModel;
 using Silver.Models.EditModel.BusinessEntity;
 using Silver.Models.EditModel.CopyAction;
-using Silver.Models.EditModel.ValueDisplayModel;
 using Silver.Models.ViewModels;
 using Silver.Services.EditorServices;
 using Syncfusion.Blazor.DropDowns;
@@ -125,10 +124,10 @@ namespace Silver.Blazor.Editor.Components.General.ParametersAndConditions
         {
             if (HasProperty)
             {
-                Constratins.Constraint.Add(new ConstraintEditModel() { PropertyParameter = new Models.SilverModels.SilverParameter { ParameterType = Models.SilverModels.SilverParameterType.Property } });
+                Constratins.Constraint.Add(new ConstraintEditModel() { PropertyParameter = new Silver.Models.SilverModels.SilverParameter { ParameterType = Silver.Models.SilverModels.SilverParameterType.Property } });
                 return;
             }
-            Constratins.Constraint.Add(new ConstraintEditModel() { PropertyParameter = new Models.SilverModels.SilverParameter() });
+            Constratins.Constraint.Add(new ConstraintEditModel() { PropertyParameter = new Silver.Models.SilverModels.SilverParameter() });
            
         }
 

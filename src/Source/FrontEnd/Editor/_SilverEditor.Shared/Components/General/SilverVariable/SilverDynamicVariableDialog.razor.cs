@@ -1,7 +1,5 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
-using Silver.Blazor.Core;
-using Silver.Services.Modules.Settings;
 using System;
 using System.Threading.Tasks;
 

@@ -1,6 +1,5 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
-using Silver.Blazor.Core;
 using Silver.Models.ViewModels;
 using System;
 using System.Collections.Generic;
@@ -28,6 +27,9 @@ namespace Silver.Blazor.Editor.Components.General.UiEditor
 
         [Parameter]
         public EventCallback<Sizing> OnSizingChange { get; set; }
+
+        [Parameter]
+        public EventCallback<Sizing> SizingChanged { get; set; }
 
         [Parameter]
         public string CssClass { get; set; } = "size-sm m-1";

@@ -1,9 +1,7 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
-using Silver.Blazor.Core;
 using Silver.Models.Template;
 using Silver.Models.ViewModels;
-using Silver.Services.Modules.Templating;
 using System.Threading.Tasks;
 
 namespace Silver.Blazor.Editor.Components.General.UiEditor

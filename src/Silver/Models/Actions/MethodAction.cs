@@ -1,0 +1,9 @@
+namespace Silver.Models.Actions
+{
+    /// <summary>
+    /// A controller method that a method caller action can call.
+    /// </summary>
+    public class MethodAction
+    {
+    }
+}
