@@ -15,6 +15,7 @@ using Silver.Services.Authorizations;
 using Silver.Services.EditorServices;
 
 var builder = WebApplication.CreateBuilder(args);
+builder.WebHost.UseStaticWebAssets();
 
 // The sample solution, read from its JSON file; its directory points at the example's own sample-files folder.
 var solution = JsonConvert.DeserializeObject<SilverSolution>(File.ReadAllText(Path.Combine(builder.Environment.ContentRootPath, "sample-solution.json")));
@@ -58,6 +59,7 @@ builder.Services.AddScoped<IBasementCallEditService, BasementCallEditService>();
 builder.Services.AddScoped<IActionEditService, ActionEditService>();
 builder.Services.AddScoped<ICssService, CssService>();
 builder.Services.AddScoped<ISolutionService, SolutionService>();
+builder.Services.AddScoped<ICardEditorService, CardEditorService>();
 builder.Services.AddScoped<IDomainService, DomainService>();
 builder.Services.AddScoped<IDataTypeService, DataTypeService>();
 builder.Services.AddScoped<ISilverJsHandler, SilverJsHandler>();
