@@ -1,7 +1,5 @@
 using System.Diagnostics;
-using System.Reflection;
 using System.Text;
-using System.Text.RegularExpressions;
 using ExCSS;
 using Silver.Core;
 
@@ -74,8 +72,11 @@ process.stdin.on('end', () => {
             bool wrapped = !css.Contains('{') && !css.Contains('}') && !css.TrimStart().StartsWith('@');
             string source = wrapped ? "*{" + css + "\n}" : css;
 
-            Stylesheet sheet = Parse(source, wrapped ? 2 : 0, errors);
-            CheckNodes(sheet, errors);
+            Stylesheet sheet = Parse(source, errors);
+            if (sheet != null)
+            {
+                CheckNodes(sheet, errors);
+            }
 
             if (source.Count(c => c == '{') > source.Count(c => c == '}'))
             {
@@ -86,40 +87,23 @@ process.stdin.on('end', () => {
         }
 
         /// <summary>
-        /// Parses CSS keeping every rule and declaration, and reports ExCSS's own parse errors.
-        /// ExCSS 4.3.2 raises them only on its internal lexer, so the parse is driven the way
-        /// StylesheetParser.Parse does it, with the lexer's Error event observed.
+        /// Parses CSS with ExCSS, keeping every rule and declaration so that the faulty ones can be reported.
         /// </summary>
         /// <param name="source">The CSS.</param>
-        /// <param name="firstLineShift">The characters put before the CSS on its first line.</param>
         /// <param name="errors">Receives the errors.</param>
-        private static Stylesheet Parse(string source, int firstLineShift, List<string> errors)
+        private static Stylesheet Parse(string source, List<string> errors)
         {
             var parser = new StylesheetParser(includeUnknownRules: true, includeUnknownDeclarations: true,
                 tolerateInvalidSelectors: true, tolerateInvalidValues: true, tolerateInvalidConstraints: true);
-            Assembly exCss = typeof(StylesheetParser).Assembly;
-
-            object lexer = Activator.CreateInstance(exCss.GetType("ExCSS.Lexer"), new TextSource(source));
-            lexer.GetType().GetEvent("Error").AddEventHandler(lexer,
-                new EventHandler<TokenizerError>((_, e) =>
-                {
-                    string name = Regex.Replace(((ParseError)e.Code).ToString(), "(?<=[a-z])(?=[A-Z])", " ").ToLowerInvariant();
-                    int column = e.Position.Column - (e.Position.Line == 1 ? firstLineShift : 0);
-                    errors.Add($"Syntax error: {name} at line {e.Position.Line}, column {column}");
-                }));
-            object composer = Activator.CreateInstance(exCss.GetType("ExCSS.StylesheetComposer"), lexer, parser);
-            var sheet = (Stylesheet)Activator.CreateInstance(typeof(Stylesheet), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { parser }, null);
-
             try
             {
-                composer.GetType().GetMethod("CreateRules").Invoke(composer, new object[] { sheet });
+                return parser.Parse(source);
             }
-            catch (TargetInvocationException e) when (e.InnerException is ParseException)
+            catch (ParseException e)
             {
-                errors.Add("Syntax error: " + e.InnerException.Message);
+                errors.Add("Syntax error: " + e.Message);
+                return null;
             }
-
-            return sheet;
         }
 
         /// <summary>

@@ -77,6 +77,7 @@ namespace Silver.Blazor.Editor.Components.General
             {
                 this.tracker.Changed -= this.StateHasChanged;
             }
+            this.OnDiscard?.Invoke();
         }
 
 

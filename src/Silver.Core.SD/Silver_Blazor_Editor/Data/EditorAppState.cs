@@ -79,11 +79,6 @@ namespace Silver.Blazor.Editor.Data
         public void InvokeDataTypeChanged() => DataTypeChanged?.Invoke();
         public void InvokeBasementCallChanged() => BasementCallChanged?.Invoke();
 
-        /// <summary>
-        /// Raises <see cref="OnApplicationReload"/>.
-        /// </summary>
-        public void InvokeApplicationReload() => OnApplicationReload?.Invoke();
-
         public void ClickMenuItem(MenuItem menuItem) => OnMenuItemClick?.Invoke(menuItem);
 
         /// <summary>

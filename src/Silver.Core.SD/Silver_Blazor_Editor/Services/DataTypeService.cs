@@ -26,7 +26,7 @@ namespace Silver.Blazor.Editor.Services
         /// as offered by the data type dropdown; null when every type is allowed.
         /// </summary>
         /// <param name="columnType">The database column type.</param>
-        public static string[] GetAllowedTypes(string columnType) => columnType?.ToLowerInvariant() switch
+        private static string[] GetAllowedTypes(string columnType) => columnType?.ToLowerInvariant() switch
         {
             "tinyint" => new[] { "Boolean", "String", "Integer" },
             "uniqueidentifier" => new[] { "uniqueidentifier", "String" },

@@ -80,7 +80,7 @@ namespace Silver.Blazor.Editor.Components.General.Dropdowns
                 SilverComboBoxModel first = availableDomains.First();
                 if (first.Value != null)
                 {
-                    value = first.Value.ToString();
+                    Value = first.Value.ToString();
                 }
             }
         }

@@ -65,7 +65,7 @@ namespace Silver.Blazor.Editor.Components.General.Dropdowns
         {
             // if there is only one dDmain Component available just select it
             if (availableDomainIdentifiers != null && availableDomainIdentifiers.Count() == 1 && Domain != null && !string.IsNullOrEmpty(availableDomainIdentifiers.First()))
-                value = availableDomainIdentifiers.First();
+                Value = availableDomainIdentifiers.First();
         }
     }
 }

@@ -54,7 +54,7 @@ public partial class ControllerDropDownComponent : SilverSolutionComponentBase
             showDropdown = false;
             var controller = ControllerList.First();
             Value = controller.Name;
-            SbeName.InvokeAsync(Value);
+            SbeName.InvokeAsync(controller.SilverBusinessEntity.BusinessEntityName);
         }
     }
 

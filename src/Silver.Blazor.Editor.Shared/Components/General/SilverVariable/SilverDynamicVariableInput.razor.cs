@@ -37,7 +37,7 @@ public class SilverDynamicVariableInput : SilverSolutionComponentBase, IDisposab
     /// Gets or sets the list of suggestion variables for the component.
     /// </summary>
     [CascadingParameter(Name = "SuggestionVariables")]
-    public List<MonacoSuggestionModel> SuggestionVariables { get; set; }
+    public List<MonacoSuggestionModel> SuggestionVariables { get; set; } = new List<MonacoSuggestionModel>();
 
 
     /// <summary>

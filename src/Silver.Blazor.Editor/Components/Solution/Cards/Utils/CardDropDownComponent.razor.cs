@@ -58,7 +58,7 @@ public partial class CardDropDownComponent : SilverSolutionComponentBase
             {
                 fields.OpenComponent<ComboBoxFieldSettings>(10);
                 fields.AddComponentParameter(11, "Text", "Name");
-                fields.AddComponentParameter(12, "Value", "Id");
+                fields.AddComponentParameter(12, "Value", "ControlId");
                 fields.CloseComponent();
             }));
             builder.CloseComponent();
@@ -86,7 +86,7 @@ public partial class CardDropDownComponent : SilverSolutionComponentBase
             {
                 fields.OpenComponent<DropDownListFieldSettings>(26);
                 fields.AddComponentParameter(27, "Text", "Name");
-                fields.AddComponentParameter(28, "Value", "Id");
+                fields.AddComponentParameter(28, "Value", "ControlId");
                 fields.CloseComponent();
             }));
             builder.CloseComponent();
