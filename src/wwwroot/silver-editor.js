@@ -42,7 +42,9 @@ window.fillSuggestion = function (suggestions, language) {
         triggerCharacters: ['$'],
         provideCompletionItems: (model, position) => {
             const word = model.getWordUntilPosition(position);
-            const range = { startLineNumber: position.lineNumber, endLineNumber: position.lineNumber, startColumn: word.startColumn, endColumn: word.endColumn };
+            // Languages whose words include '$' (JSON, CSS ...) would filter the suggestions by it: keep it out of the range.
+            const startColumn = word.startColumn + (word.word.startsWith('$') ? 1 : 0);
+            const range = { startLineNumber: position.lineNumber, endLineNumber: position.lineNumber, startColumn, endColumn: word.endColumn };
             return {
                 suggestions: suggestions.map(s => ({ label: s.name, kind: monaco.languages.CompletionItemKind.Variable, insertText: s.insertText, range }))
             };

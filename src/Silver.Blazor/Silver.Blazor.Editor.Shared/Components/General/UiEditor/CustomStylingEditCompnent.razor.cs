@@ -41,8 +41,6 @@ public partial class CustomStylingEditCompnent : SilverSolutionComponentBase, ID
 
     protected override void OnParametersSet()
     {
-        cssEditorId = Guid.NewGuid().ToString();
-        scssEditorId = Guid.NewGuid().ToString();
         _lastSyntaxValidatedContent = null;
         _lastScssCompiledContent = null;
     }
