@@ -12,7 +12,7 @@ namespace Silver.Services.EditorServices
         /// Gets the basement calls of the solution.
         /// </summary>
         /// <param name="solution">The solution.</param>
-        /// <param name="refresh">True to read the calls from the solution again instead of the list read before.</param>
+        /// <param name="refresh">True when the caller wants the calls as the solution holds them now (the list is always the solution's own).</param>
         /// <returns>The basement calls.</returns>
         List<BasementCallEditModel> GetList(SilverSolution solution, bool refresh);
     }
