@@ -1,4 +1,5 @@
 using Blazored.Toast;
+using Microsoft.Extensions.FileProviders;
 using Newtonsoft.Json;
 using Silver.Application;
 using Silver.BusinessEntities;
@@ -72,5 +73,11 @@ builder.Services.AddScoped<IBaseModelDataStorageService, BaseModelDataStorageSer
 var app = builder.Build();
 app.UseAntiforgery();
 app.MapStaticAssets();
+// Bootstrap and Font Awesome from the npm packages that the build installs (package.json at the root).
+string nodeModules = Path.Combine(builder.Environment.ContentRootPath, "..", "node_modules");
+foreach (var (folder, path) in new[] { ("@fortawesome/fontawesome-free/css", "/fontawesome/css"), ("@fortawesome/fontawesome-free/webfonts", "/fontawesome/webfonts"), ("bootstrap/dist/css", "/bootstrap") })
+{
+    app.UseStaticFiles(new StaticFileOptions { FileProvider = new PhysicalFileProvider(Path.GetFullPath(Path.Combine(nodeModules, folder))), RequestPath = path });
+}
 app.MapRazorComponents<App>().AddInteractiveServerRenderMode();
 app.Run();

@@ -40,7 +40,12 @@ public class CustomStylingTests : EditorTest
 
     [Theory] // job 23: CSS syntax
     [InlineData("color: ;{", true)]
-    [InlineData("color: red;", false)]
+    [InlineData(".a { color red; }", true)]
+    [InlineData("{ color: red; }", true)]
+    [InlineData(".a { color: red; } }", true)]
+    [InlineData(".a { color: \"red }", true)]
+    [InlineData("color: red; background: teal", false)]
+    [InlineData(".title { color: red; }", false)]
     public void ValidateCssSyntax_ListsErrorsOnlyForFaultyCss(string css, bool faulty)
         => Assert.Equal(faulty, Css.ValidateCssSyntax(css).Count > 0);
 

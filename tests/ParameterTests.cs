@@ -1,3 +1,5 @@
+using System.Diagnostics;
+using System.Text.Json;
 using Microsoft.AspNetCore.Components;
 using Silver.Blazor.Editor.Components.General.ParametersAndConditions;
 using Silver.Blazor.Editor.Components.General.SilverVariable;
@@ -5,6 +7,7 @@ using Silver.Blazor.Editor.Components.Solution.BasementCalls;
 using Silver.Blazor.Editor.Components.Solution.BusinessEntityComp;
 using Silver.BusinessEntities;
 using Silver.Models;
+using Silver.Models.Enums;
 using Silver.Models.SilverModels;
 
 namespace Silver.Blazor.Editor.Tests;
@@ -49,6 +52,32 @@ public class ParameterTests : EditorTest
         cut.WaitForAssertion(() => Assert.Equal(new[] { "Hi SilverSession.UserId", "{{SilverSession.UserId}}" }, texts));
         Assert.Empty(cut.FindAll(".e-dialog"));
         Assert.Equal("STRING", JSInterop.VerifyInvoke("fillSuggestion").Arguments[1]);
+    }
+
+    [Fact] // job 22: '$' opens the suggestions inside JSON strings too, and a suggestion replaces the '$' as the textbox's do
+    public void DynamicVariableInput_DollarOpensSuggestionsInJsonStringsThatReplaceIt()
+    {
+        Render<SilverDynamicVariableInput>(p => p.AddCascadingValue(Solution).AddCascadingValue("DynamicVariableType", DynamicVariableTypes.JSON));
+        var options = (JsonElement)JSInterop.VerifyInvoke("blazorMonaco.editor.create").Arguments[1];
+        Assert.Equal(("json", "on"), (options.GetProperty("language").GetString(), options.GetProperty("quickSuggestions").GetProperty("strings").GetString()));
+
+        // The provider of silver-editor.js, where the word holds the '$' (JSON) and where it follows it (STRING).
+        const string script = """
+            global.window = global; let provider;
+            global.monaco = { languages: { getLanguages: () => [], register() {}, CompletionItemKind: {},
+                registerCompletionItemProvider: (id, p) => (provider = p, { dispose() {} }) } };
+            require(process.argv[1]);
+            fillSuggestion([{ name: 'User name', insertText: 'SilverSession.UserName' }], 'JSON');
+            const at = (line, word, startColumn) => provider.provideCompletionItems(
+                { getLineContent: () => line, getWordUntilPosition: () => ({ word, startColumn, endColumn: line.length + 1 }) },
+                { lineNumber: 1, column: line.length + 1 }).suggestions[0];
+            console.log(JSON.stringify([at('{"a": "$Us', '$Us', 8), at('Hi $Us', 'Us', 5)].map(s => [s.range.startColumn, s.filterText, s.insertText])));
+            """;
+        var node = Process.Start(new ProcessStartInfo("node") { ArgumentList = { "-e", script, Path.Combine(AppContext.BaseDirectory, "silver-editor.js") }, RedirectStandardOutput = true });
+        string suggestions = node.StandardOutput.ReadToEnd().Trim();
+        node.WaitForExit();
+
+        Assert.Equal("""[[8,"$User name","SilverSession.UserName"],[4,"$User name","SilverSession.UserName"]]""", suggestions);
     }
 
     [Fact] // job 26

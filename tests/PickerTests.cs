@@ -3,6 +3,7 @@ using Silver.Blazor.Editor.Components.General;
 using Silver.Blazor.Editor.Components.General.Dropdowns;
 using Silver.Blazor.Editor.Components.Solution.BusinessEntityComp;
 using Silver.Blazor.Editor.Data;
+using Silver.Blazor.Editor.Example.Components.Pages;
 using Silver.Blazor.Editor.Services;
 using Silver.Models;
 using Silver.Models.Actions;
@@ -101,6 +102,19 @@ public class PickerTests : EditorTest
         Pick(cut, "Integer");
         Assert.Equal("int", raised);
         Assert.Equal(1, appStateEvents);
+    }
+
+    [Fact] // job 11: the example binds each dropdown to its property's DataType, which the error frame reads
+    public void ExampleDataTypeSection_PickingAnAllowedTypeClearsTheErrorFrame()
+    {
+        var cut = RenderWithSolution<Entities>();
+        var isActive = cut.FindComponents<DatatypeDropDownlist>()[0];
+        Assert.Contains("e-error", isActive.Find(".e-ddl").ClassName);
+
+        Open(isActive);
+        Pick(isActive, "Integer");
+
+        Assert.DoesNotContain("e-error", isActive.Find(".e-ddl").ClassName);
     }
 
     [Fact] // job 11: only the types allowed for the column, the first one when the value is not one of them

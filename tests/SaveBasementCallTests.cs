@@ -32,10 +32,22 @@ public class SaveBasementCallTests : EditorTest
         cut.Find("form").Submit();
 
         Assert.Same(call, saved);
-        Assert.Same(call, Solution.BasementCalls.Single(x => x.Name == "GetInvoices"));
+        Assert.Equal(call.Function, Solution.BasementCalls.Single(x => x.Name == "GetInvoices").BasementCallValue);
         Assert.Equal(call.Function, call.BasementCallValue);
         Assert.True(Services.GetRequiredService<IEditorAppState>().IsSolutionPending("sample-shop"));
         Assert.Empty(cut.FindAll(".e-dialog"));
+    }
+
+    [Fact] // job 17: the solution keeps the call as it was saved
+    public void Save_LaterEditsInTheDialog_DoNotReachTheSolution()
+    {
+        var cut = OpenDialog(new BasementCallEditModel { Name = "ProbeCall1", Function = "Basement:Probe()", BasementDomain = "ShopDb", BasementDomainIdentifier = "dbo" });
+        cut.Find("form").Submit();
+        cut.Find("button.ml-1").Click();
+        cut.FindAll(".e-dialog input.e-textbox")[1].Change("ProbeCall2");
+        cut.Find(".e-dlg-closeicon-btn").Click();
+
+        Assert.Equal(new[] { "GetCustomers", "GetOrders", "ProbeCall1" }, Solution.BasementCalls.Select(x => x.Name));
     }
 
     [Fact] // job 17: every required field is asked for, nothing saved

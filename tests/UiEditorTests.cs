@@ -74,6 +74,20 @@ public class UiEditorTests : EditorTest
         Assert.Equal(new[] { 45m, 30m }, values);
     }
 
+    [Fact] // job 25: a number box that holds no number hands nothing on
+    public void Knob_NumberBoxIgnoresTextThatIsNoNumber()
+    {
+        var values = new List<decimal>();
+        var cut = RenderWithSolution<KnobComponent>(p => p.Add(x => x.Value, 10m).Add(x => x.ValueChanged, v => values.Add(v)));
+        cut.Find("input.knob").DoubleClick();
+
+        cut.Find("input.e-numerictextbox").Input("");
+        cut.Find("input.e-numerictextbox").Input("ab");
+        cut.Find("input.e-numerictextbox").Input("60");
+
+        Assert.Equal(new[] { 60m }, values);
+    }
+
     [Fact] // job 34
     public void SpacingInput_SideChangesRaiseAndAllDisablesSides()
     {

@@ -42,11 +42,14 @@ window.fillSuggestion = function (suggestions, language) {
         triggerCharacters: ['$'],
         provideCompletionItems: (model, position) => {
             const word = model.getWordUntilPosition(position);
-            // Languages whose words include '$' (JSON, CSS ...) would filter the suggestions by it: keep it out of the range.
-            const startColumn = word.startColumn + (word.word.startsWith('$') ? 1 : 0);
+            // A suggestion replaces the '$' too, as the textbox's do: some languages (JSON, CSS ...) count it in the word,
+            // the others leave it just before.
+            const dollar = word.word.startsWith('$') || model.getLineContent(position.lineNumber)[word.startColumn - 2] !== '$' ? '' : '$';
+            const startColumn = word.startColumn - dollar.length;
+            const prefix = dollar || (word.word.startsWith('$') ? '$' : '');
             const range = { startLineNumber: position.lineNumber, endLineNumber: position.lineNumber, startColumn, endColumn: word.endColumn };
             return {
-                suggestions: suggestions.map(s => ({ label: s.name, kind: monaco.languages.CompletionItemKind.Variable, insertText: s.insertText, range }))
+                suggestions: suggestions.map(s => ({ label: s.name, filterText: prefix + s.name, kind: monaco.languages.CompletionItemKind.Variable, insertText: s.insertText, range }))
             };
         }
     });

@@ -1,22 +1,22 @@
 using System.Diagnostics;
 using System.Text;
-using ExCSS;
 using Silver.Core;
 
 namespace Silver.Services
 {
     /// <summary>
-    /// Checks CSS with ExCSS and compiles SCSS with the npm package sass run by Node.
+    /// Checks CSS and compiles SCSS with the npm package sass run by Node.
     /// </summary>
     public class CssService : ICssService
     {
-        // Reads the SCSS from stdin; writes the CSS to stdout, or the error to stderr with exit code 1.
+        // Reads the source from stdin and compiles it with the syntax named by the first argument (scss or css);
+        // writes the CSS to stdout, or the error to stderr with exit code 1.
         private const string SassScript = @"
 let input = '';
 process.stdin.setEncoding('utf8');
 process.stdin.on('data', d => input += d);
 process.stdin.on('end', () => {
-  try { process.stdout.write(require('sass').compileString(input).css); }
+  try { process.stdout.write(require('sass').compileString(input, { syntax: process.argv[1] }).css); }
   catch (e) {
     const at = e.span ? ` (line ${e.span.start.line + 1}, column ${e.span.start.column + 1})` : '';
     process.stderr.write((e.sassMessage || e.message) + at);
@@ -27,10 +27,41 @@ process.stdin.on('end', () => {
         /// <inheritdoc/>
         public SilverActionResult ValidateScss(string scss)
         {
+            return Compile(scss, "scss");
+        }
+
+        /// <inheritdoc/>
+        public List<string> ValidateCssSyntax(string css)
+        {
+            var errors = new List<string>();
+            if (string.IsNullOrWhiteSpace(css))
+            {
+                return errors;
+            }
+
+            // The content of one style may be a bare list of declarations: give it a rule to live in.
+            bool wrapped = !css.Contains('{') && !css.Contains('}') && !css.TrimStart().StartsWith('@');
+            var result = Compile(wrapped ? "*{" + css + "\n}" : css, "css");
+            if (result.Result != SilverActionResult.SilverActionsResults.Success)
+            {
+                errors.Add("Syntax error: " + result.MainMessage);
+            }
+
+            return errors;
+        }
+
+        /// <summary>
+        /// Compiles the source with sass, which reports every syntax error of plain CSS too.
+        /// </summary>
+        /// <param name="source">The SCSS or CSS.</param>
+        /// <param name="syntax">scss or css.</param>
+        /// <returns>Success with the CSS as MainMessage, or Failure with the compiler's message.</returns>
+        private static SilverActionResult Compile(string source, string syntax)
+        {
             string folder = FindNodeModulesFolder();
             if (folder == null)
             {
-                return Failure("The npm package sass is not installed: run npm install in the repository root.");
+                return Failure("The npm package sass is not installed: run npm ci in the repository root.");
             }
 
             var start = new ProcessStartInfo("node")
@@ -46,84 +77,18 @@ process.stdin.on('end', () => {
             };
             start.ArgumentList.Add("-e");
             start.ArgumentList.Add(SassScript);
+            start.ArgumentList.Add(syntax);
 
             using var node = Process.Start(start);
             var output = node.StandardOutput.ReadToEndAsync();
             var error = node.StandardError.ReadToEndAsync();
-            node.StandardInput.Write(scss ?? "");
+            node.StandardInput.Write(source ?? "");
             node.StandardInput.Close();
             node.WaitForExit();
 
             return node.ExitCode == 0
                 ? new SilverActionResult { Result = SilverActionResult.SilverActionsResults.Success, MainMessage = output.Result }
                 : Failure(error.Result);
-        }
-
-        /// <inheritdoc/>
-        public List<string> ValidateCssSyntax(string css)
-        {
-            var errors = new List<string>();
-            if (string.IsNullOrWhiteSpace(css))
-            {
-                return errors;
-            }
-
-            // The content of one style may be a bare list of declarations: give it a rule to live in.
-            bool wrapped = !css.Contains('{') && !css.Contains('}') && !css.TrimStart().StartsWith('@');
-            string source = wrapped ? "*{" + css + "\n}" : css;
-
-            Stylesheet sheet = Parse(source, errors);
-            if (sheet != null)
-            {
-                CheckNodes(sheet, errors);
-            }
-
-            if (source.Count(c => c == '{') > source.Count(c => c == '}'))
-            {
-                errors.Add("Syntax error: a block is not closed (missing '}')");
-            }
-
-            return errors;
-        }
-
-        /// <summary>
-        /// Parses CSS with ExCSS, keeping every rule and declaration so that the faulty ones can be reported.
-        /// </summary>
-        /// <param name="source">The CSS.</param>
-        /// <param name="errors">Receives the errors.</param>
-        private static Stylesheet Parse(string source, List<string> errors)
-        {
-            var parser = new StylesheetParser(includeUnknownRules: true, includeUnknownDeclarations: true,
-                tolerateInvalidSelectors: true, tolerateInvalidValues: true, tolerateInvalidConstraints: true);
-            try
-            {
-                return parser.Parse(source);
-            }
-            catch (ParseException e)
-            {
-                errors.Add("Syntax error: " + e.Message);
-                return null;
-            }
-        }
-
-        /// <summary>
-        /// Reports the rules whose selector could not be read and the declarations without a value.
-        /// </summary>
-        private static void CheckNodes(IStylesheetNode node, List<string> errors)
-        {
-            foreach (var child in node.Children)
-            {
-                if (child is StyleRule rule && rule.Selector is UnknownSelector)
-                {
-                    errors.Add($"Syntax error: invalid selector \"{rule.SelectorText.Trim()}\"");
-                }
-                else if (child is Property property && string.IsNullOrWhiteSpace(property.Value))
-                {
-                    errors.Add($"Syntax error: missing value for \"{property.Name}\"");
-                }
-
-                CheckNodes(child, errors);
-            }
         }
 
         /// <summary>

@@ -17,25 +17,18 @@ public class Query
     }
 
     /// <summary>
-    /// Applies the searches. A field the item does not have is skipped; when the item has none of them,
-    /// the fallback fields (the component's Text/Value fields) are searched, and a string item is its own text.
+    /// Applies the searches: an item matches when one of the named fields that it has matches (a field it
+    /// lacks matches nothing); a string item is its own text.
     /// </summary>
-    internal IEnumerable<T> Apply<T>(IEnumerable<T> items, params string[] fallbackFields) =>
-        items.Where(item => searches.All(search => Matches(item, search, fallbackFields)));
+    internal IEnumerable<T> Apply<T>(IEnumerable<T> items) =>
+        items.Where(item => searches.All(search => Matches(item, search)));
 
-    static bool Matches(object item, (string Key, List<string> Fields, string Operator, bool IgnoreCase, bool IgnoreAccent) search, string[] fallbackFields)
+    static bool Matches(object item, (string Key, List<string> Fields, string Operator, bool IgnoreCase, bool IgnoreAccent) search)
     {
         if (item is null) return false;
-        IEnumerable<string> texts;
-        if (item is string s) texts = [s];
-        else
-        {
-            var fields = search.Fields.Where(f => Sf.Has(item, f)).ToList();
-            if (fields.Count == 0) fields = fallbackFields.Where(f => Sf.Has(item, f)).ToList();
-            texts = fields.Count == 0
-                ? [item.ToString() ?? ""]
-                : fields.Select(f => Convert.ToString(Sf.Read(item, f), CultureInfo.InvariantCulture) ?? "");
-        }
+        IEnumerable<string> texts = item is string s
+            ? [s]
+            : search.Fields.Where(f => Sf.Has(item, f)).Select(f => Convert.ToString(Sf.Read(item, f), CultureInfo.InvariantCulture) ?? "");
         return texts.Any(text => Compare(text, search.Key, search.Operator, search.IgnoreCase, search.IgnoreAccent));
     }
 

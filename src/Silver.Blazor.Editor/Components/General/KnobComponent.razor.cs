@@ -43,8 +43,10 @@ namespace Silver.Blazor.Editor.Components.General
 
         private void HandleValueChange(ChangeEventArgs v)
         {
-            decimal newVal = Convert.ToDecimal(v.Value);
-            HandleValueChange(newVal);
+            if (decimal.TryParse(Convert.ToString(v.Value), out decimal newVal))
+            {
+                HandleValueChange(newVal);
+            }
         }
 
         [Inject]

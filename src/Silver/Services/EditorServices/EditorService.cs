@@ -82,6 +82,15 @@ namespace Silver.Services.EditorServices
         public void ApplyChange(SilverSolution solution, BasementCallEditModel basementCall)
         {
             basementCall.BasementCallValue = basementCall.Function;
+            // The solution keeps the call as it is saved: later edits of the caller's model don't reach it.
+            basementCall = new BasementCallEditModel
+            {
+                Name = basementCall.Name,
+                Function = basementCall.Function,
+                BasementDomain = basementCall.BasementDomain,
+                BasementDomainIdentifier = basementCall.BasementDomainIdentifier,
+                BasementCallValue = basementCall.BasementCallValue
+            };
             int index = solution.BasementCalls.FindIndex(x => string.Equals(x.Name, basementCall.Name, StringComparison.OrdinalIgnoreCase));
             if (index < 0)
             {

@@ -188,7 +188,9 @@ public class SilverDynamicVariableInput : SilverSolutionComponentBase, IDisposab
                     AutoClosingBrackets = "always",
                     AutoClosingQuotes = "always",
                     AutoSurround = "languageDefined",
-                    SnippetSuggestions = "Inline"
+                    SnippetSuggestions = "Inline",
+                    // JSON counts '$' as a word character, so it opens the suggestions only where quick suggestions are on.
+                    QuickSuggestions = new QuickSuggestionsOptions { Other = "on", Comments = "off", Strings = "on" }
                 };
                 // Return the JSON editor configuration
                 return jsonEditor;

@@ -159,7 +159,7 @@ namespace Silver.Blazor.Editor.Components.General.BasementCalls
         {
             args.PreventDefaultAction = true;
 
-            Query query = new Query().Search(args.Text, new List<string>() { "Function", "Name" }, "contains", true, false);
+            Query query = new Query().Search(args.Text, new List<string>() { "Value", "Text" }, "contains", true, false);
             query = !string.IsNullOrEmpty(args.Text) ? query : new Query();
             await bCallComboBox.FilterAsync(basementCalls, query);
         }
