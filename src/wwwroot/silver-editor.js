@@ -44,9 +44,9 @@ window.fillSuggestion = function (suggestions, language) {
             const word = model.getWordUntilPosition(position);
             // A suggestion replaces the '$' too, as the textbox's do: some languages (JSON, CSS ...) count it in the word,
             // the others leave it just before.
-            const dollar = word.word.startsWith('$') || model.getLineContent(position.lineNumber)[word.startColumn - 2] !== '$' ? '' : '$';
-            const startColumn = word.startColumn - dollar.length;
-            const prefix = dollar || (word.word.startsWith('$') ? '$' : '');
+            const line = model.getLineContent(position.lineNumber);
+            const startColumn = !word.word.startsWith('$') && line[word.startColumn - 2] === '$' ? word.startColumn - 1 : word.startColumn;
+            const prefix = line[startColumn - 1] === '$' ? '$' : '';
             const range = { startLineNumber: position.lineNumber, endLineNumber: position.lineNumber, startColumn, endColumn: word.endColumn };
             return {
                 suggestions: suggestions.map(s => ({ label: s.name, filterText: prefix + s.name, kind: monaco.languages.CompletionItemKind.Variable, insertText: s.insertText, range }))
