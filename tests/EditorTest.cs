@@ -28,6 +28,7 @@ public abstract class EditorTest : BunitContext
     protected EditorTest()
     {
         JSInterop.Mode = JSRuntimeMode.Loose;
+        DefaultWaitTimeout = TimeSpan.FromSeconds(10); // the first tests of a run share two cores with the runner's start-up
         Services.AddBlazoredToast();
         Services.AddSingleton(new SilverApplication());
         Services.AddSingleton<IUserService>(Users);

@@ -80,14 +80,20 @@ public class FieldEditorTests : EditorTest
         var notes = CustomerProperty("Notes");
         Assert.Contains("d-none", RenderWithSolution<RichTextEditorToolbarPopupComponent>(p => p.Add(x => x.Property, CustomerProperty("Name")))
             .Find("div[title='Rich text tools']").ClassName);
-        List<string> applied = null;
+        List<string> applied = null, tools = new() { "Undo" };
         var cut = RenderWithSolution<RichTextEditorToolbarPopupComponent>(p => p.Add(x => x.Property, notes)
-            .Add(x => x.SelectedTools, new List<string> { "Undo" }).Add(x => x.OnSelectedToolsApply, v => applied = v));
+            .Add(x => x.SelectedTools, tools).Add(x => x.OnSelectedToolsApply, v => applied = v));
 
         Assert.Equal("icon-container", cut.Find("div[title='Rich text tools']").ClassName);
         Assert.Equal(new[] { "FontSize", "Print", "UpperCase" }, notes.Input.RichTextEditorTools);
         cut.Find(".icon-button").Click();
+        cut.FindAll("tbody tr")[1].QuerySelector("input").Change(true);
+        cut.FindAll(".e-footer-content button").Single(b => b.TextContent == "Cancel").Click();
+        Assert.Equal(new[] { "Undo" }, tools); // Cancel discards the ticks
+
+        cut.Find(".icon-button").Click();
         var rows = cut.FindAll("tbody tr");
+        Assert.False(rows[1].QuerySelector("input").HasAttribute("checked"));
         Assert.Equal("Undo", rows[0].QuerySelector(".e-label").TextContent);
         Assert.True(rows[0].QuerySelector("input").HasAttribute("checked"));
         rows[1].QuerySelector("input").Change(true); // Redo

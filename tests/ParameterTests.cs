@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.Text.Json;
 using Microsoft.AspNetCore.Components;
+using Silver.Blazor.Editor.Components.General;
 using Silver.Blazor.Editor.Components.General.ParametersAndConditions;
 using Silver.Blazor.Editor.Components.General.SilverVariable;
 using Silver.Blazor.Editor.Components.Solution.BasementCalls;
@@ -54,6 +55,14 @@ public class ParameterTests : EditorTest
         Assert.Equal("STRING", JSInterop.VerifyInvoke("fillSuggestion").Arguments[1]);
     }
 
+    [Fact] // job 22: a value the parent changes reaches the editor that was built with the old one
+    public void DynamicVariableInput_ShowsAValueTheParentChanged()
+    {
+        var cut = Render<SilverDynamicVariableInput>(p => p.AddCascadingValue(Solution).Add(x => x.Value, "old"));
+        cut.Render(p => p.Add(x => x.Value, "new"));
+        Assert.Equal("new", JSInterop.VerifyInvoke("blazorMonaco.editor.setValue").Arguments[1]);
+    }
+
     [Fact] // job 22: '$' opens the suggestions inside JSON strings too, and a suggestion replaces the '$' as the textbox's do
     public void DynamicVariableInput_DollarOpensSuggestionsInJsonStringsThatReplaceIt()
     {
@@ -99,6 +108,16 @@ public class ParameterTests : EditorTest
 
         cut.Find("button .fa-times").ParentElement.Click();
         Assert.Same(parameter, removed);
+    }
+
+    [Theory] // job 26: a security value is kept while there are no security properties to check it against
+    [InlineData(false)]
+    [InlineData(true)]
+    public void SecurityDropdown_KeepsTheValueWithoutSecurityProperties(bool signedIn)
+    {
+        Users.SignIn(signedIn ? new SilverUserSession() : null);
+        var cut = RenderWithSolution<SecurityPropertiesDropdown>(p => p.Add(x => x.Value, "UserId"));
+        Assert.Equal("UserId", cut.Instance.Value);
     }
 
     [Fact] // job 26: the type menu offers what is available and allowed

@@ -98,6 +98,9 @@ public class PickerTests : EditorTest
             .Add(x => x.OnDataTypeChange, v => raised = v));
 
         Assert.Contains("e-error", cut.Find(".e-ddl").ClassName); // a Boolean in a tinyint column not treated as boolean
+        isActive.TreatAsBoolean = true; // the property asks for a revalidation
+        cut.WaitForAssertion(() => Assert.DoesNotContain("e-error", cut.Find(".e-ddl").ClassName));
+        isActive.TreatAsBoolean = false;
         Assert.Equal(new[] { "Boolean", "String", "Integer" }, Open(cut));
         Pick(cut, "Integer");
         Assert.Equal("int", raised);

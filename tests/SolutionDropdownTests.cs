@@ -73,14 +73,31 @@ public class SolutionDropdownTests : EditorTest
         Assert.Same(cards[1], selected);
     }
 
-    [Fact] // job 28: an entity without cards
-    public void CardDropDown_NoCardShowsMessageWithLinkToCreateOne()
+    [Fact] // job 28: the chosen card is raised once, not again on each pass of the parameters, which keep the css class
+    public void CardDropDown_RaisesTheChosenCardOnce()
+    {
+        var card = Solution.SolutionConfigurations.BusinessEntityCards[1];
+        var selected = new List<BeCard>();
+        var cut = RenderWithSolution<CardDropDownComponent>(p => p
+            .Add(x => x.BusinessEntityName, "Customer")
+            .Add(x => x.Value, card.ControlId.ToString())
+            .Add(x => x.OnEditModelSelect, c => selected.Add(c)));
+        cut.Render(p => p.Add(x => x.CssString, "w-100"));
+
+        Assert.Equal(new[] { card }, selected);
+        Assert.Contains("w-100", cut.Find("span.e-combobox").ClassName);
+    }
+
+    [Theory] // job 28: an entity without cards, or no entity
+    [InlineData("Order")]
+    [InlineData(null)]
+    public void CardDropDown_NoCardShowsMessageWithLinkToCreateOne(string entity)
     {
         var cut = RenderWithSolution<CardDropDownComponent>(p => p
-            .Add(x => x.BusinessEntityName, "Order")
+            .Add(x => x.BusinessEntityName, entity)
             .Add(x => x.Required, true));
 
-        Assert.Contains("No card for Order is found!", cut.Markup);
+        Assert.Contains($"No card for {entity} is found!", cut.Markup);
         cut.Find("button.btn-primary").Click();
         Assert.EndsWith("/Editor/sample-shop/Cards", Services.GetRequiredService<NavigationManager>().Uri);
     }
@@ -121,8 +138,10 @@ public class SolutionDropdownTests : EditorTest
     [Theory] // job 32: a typed basement call that does not exist offers the save dialog
     [InlineData("Basement:NewCall(@Id)", true)]
     [InlineData("Basement:GetOrders(@CustomerId)", false)]
+    [InlineData("Basement:Count(@Id)", true)] // only a part of an existing call
     public void BasementCallSelector_OffersSaveForNewCall(string typed, bool offered)
     {
+        Solution.BasementCalls.Add(new() { Name = "GetTotal", Function = "Basement:GetTotal(Basement:Count(@Id))" });
         var cut = RenderWithSolution<BasementCallSelector>();
         cut.Find("input.e-combobox").Input(typed);
         cut.Find("input.e-combobox").Change(typed);

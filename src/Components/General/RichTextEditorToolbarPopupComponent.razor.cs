@@ -50,6 +50,7 @@ namespace Silver.Blazor.Editor.Components.General
         private IDataTypeService dataTypeService { get; set; }
 
         private bool showDialog = false;
+        private List<string> selectedTools = new List<string>();
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
@@ -59,7 +60,12 @@ namespace Silver.Blazor.Editor.Components.General
             builder.OpenElement(3, "button");
             builder.AddAttribute(4, "type", "button");
             builder.AddAttribute(5, "class", "icon-button");
-            builder.AddAttribute(6, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => showDialog = true));
+            builder.AddAttribute(6, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () =>
+            {
+                // The dialog works on a copy, so that only Apply changes the selected tools.
+                selectedTools = SelectedTools!.ToList();
+                showDialog = true;
+            }));
             builder.AddMarkupContent(7, "<i class=\"fas fa-align-justify\"></i>");
             builder.CloseElement();
             builder.CloseElement();
@@ -90,7 +96,7 @@ namespace Silver.Blazor.Editor.Components.General
                     templateBuilder.OpenElement(6, "td");
                     templateBuilder.OpenComponent<SfCheckBox<bool>>(7);
                     templateBuilder.AddComponentParameter(8, "Label", item.Value[0]);
-                    templateBuilder.AddComponentParameter(9, "Checked", SelectedTools!.Any(x => x == item.Key));
+                    templateBuilder.AddComponentParameter(9, "Checked", selectedTools.Any(x => x == item.Key));
                     templateBuilder.AddComponentParameter(10, "ValueChange", EventCallback.Factory.Create<ChangeEventArgs<bool>>(this, x => ToggleValue(item.Key, x)));
                     templateBuilder.CloseComponent();
                     templateBuilder.CloseElement();
@@ -138,6 +144,8 @@ namespace Silver.Blazor.Editor.Components.General
         private async Task Apply()
         {
             showDialog = false;
+            SelectedTools!.Clear();
+            SelectedTools.AddRange(selectedTools);
             await OnSelectedToolsApply.InvokeAsync(SelectedTools);
         }
 
@@ -148,13 +156,13 @@ namespace Silver.Blazor.Editor.Components.General
         /// <param name="x">Value for x.</param>
         private void ToggleValue(string toolName, object x)
         {
-            if (SelectedTools!.Any(b => b == toolName))
+            if (selectedTools.Any(b => b == toolName))
             {
-                SelectedTools!.Remove(toolName);
+                selectedTools.Remove(toolName);
             }
             else
             {
-                SelectedTools!.Add(toolName);
+                selectedTools.Add(toolName);
             }
         }
 

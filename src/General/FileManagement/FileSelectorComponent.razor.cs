@@ -70,7 +70,7 @@ public class FileSelectorComponent : SilverSolutionComponentBase, IDisposable
         builder.AddComponentParameter(4, "ShowCloseIcon", true);
         builder.AddComponentParameter(5, "EnableResize", false);
         builder.AddComponentParameter(6, "Width", "800px");
-        builder.AddComponentParameter(7, "Height", "7000px");
+        builder.AddComponentParameter(7, "Height", "700px");
         builder.AddComponentParameter(8, "Visible", ShowPopup);
         builder.AddComponentParameter(9, "VisibleChanged", EventCallback.Factory.Create<bool>(this, value => ShowPopup = value));
         builder.AddAttribute(10, "ChildContent", (RenderFragment)(dialogBuilder =>
@@ -448,7 +448,8 @@ public class FileSelectorComponent : SilverSolutionComponentBase, IDisposable
         // extract the root name
         var directoryNameParts = path.Split("\\", StringSplitOptions.None);
 
-        foreach(var d in directoryNameParts)
+        // the first part is the root's name, which rootPath stands for
+        foreach(var d in directoryNameParts.Skip(1))
         {
             if (!string.IsNullOrEmpty(d))
             {
@@ -464,9 +465,9 @@ public class FileSelectorComponent : SilverSolutionComponentBase, IDisposable
         string shrinkedPath = "";
         foreach (var dir in Directories)
         {
-            if (path.Contains(dir.Path))
+            if (path == dir.Path || path.StartsWith(dir.Path + Path.DirectorySeparatorChar))
             {
-                shrinkedPath = path.Replace(dir.Path, dir.Name);
+                shrinkedPath = dir.Name + path.Substring(dir.Path.Length);
                 break;
             }
         }

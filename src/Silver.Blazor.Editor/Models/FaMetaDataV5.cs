@@ -75,6 +75,7 @@ namespace Silver.Blazor.Editor.Models
     public class Style
     {
         public string Family { get; set; }
+        [JsonProperty("style")]
         public string _Style { get; set; }
     }
     public class FamilyStylesByLicense

@@ -218,7 +218,7 @@ namespace Silver.Blazor.Editor.Components.General
         }
 
 
-        private async void InputUpdated(SelectEventArgs<ActionVariableMeta> args)
+        private async Task InputUpdated(SelectEventArgs<ActionVariableMeta> args)
         {
             var acMeta = args.ItemData;
             await this.SelectedValueId.InvokeAsync(acMeta.ID);

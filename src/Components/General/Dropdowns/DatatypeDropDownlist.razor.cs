@@ -106,6 +106,7 @@ namespace Silver.Blazor.Editor.Components.General.Dropdowns
 
         private string sourceType;
         private bool shouldRerender = false;
+        private Property subscribedProperty;
 
         ///////////////////////////////////////////////////////////
         //// Rendering
@@ -143,6 +144,13 @@ namespace Silver.Blazor.Editor.Components.General.Dropdowns
         /// </summary>
         protected override void OnParametersSet()
         {
+            if (subscribedProperty != null && subscribedProperty != Property)
+            {
+                subscribedProperty.RevalidateRequested -= RefreshRequest;
+                subscribedProperty.Input.RevalidateRequested -= RefreshRequest;
+            }
+            subscribedProperty = Property;
+
             if (Property != null)
             {
                 Property.RevalidateRequested -= RefreshRequest;
@@ -254,7 +262,11 @@ namespace Silver.Blazor.Editor.Components.General.Dropdowns
             return "";
         }
 
-        private void RefreshRequest() => InvokeAsync(StateHasChanged);
+        private void RefreshRequest() => InvokeAsync(() =>
+        {
+            shouldRerender = true;
+            StateHasChanged();
+        });
         void IDisposable.Dispose()
         {
             if (Property != null)

@@ -31,21 +31,21 @@ namespace Silver.Blazor.Editor.Components.General
         [Parameter]
         public EventCallback<decimal> OnValueChange { get; set; }
 
-        private void HandleValueChange(decimal newVal)
+        private async Task HandleValueChange(decimal newVal)
         {
             if (Value != newVal)
             {
                 Value = newVal;
-                ValueChanged.InvokeAsync(newVal);
-                OnValueChange.InvokeAsync(newVal);
+                await ValueChanged.InvokeAsync(newVal);
+                await OnValueChange.InvokeAsync(newVal);
             }
         }
 
-        private void HandleValueChange(ChangeEventArgs v)
+        private async Task HandleValueChange(ChangeEventArgs v)
         {
             if (decimal.TryParse(Convert.ToString(v.Value), out decimal newVal))
             {
-                HandleValueChange(newVal);
+                await HandleValueChange(newVal);
             }
         }
 

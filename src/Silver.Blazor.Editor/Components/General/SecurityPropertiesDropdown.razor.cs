@@ -66,7 +66,7 @@ public class SecurityPropertiesDropdown : SilverSolutionComponentBase
             }
         }
         
-        if(!string.IsNullOrEmpty(Value) && !source.Any(x => x.Value?.ToString().ToLower() == Value.ToLower()))
+        if(!string.IsNullOrEmpty(Value) && source?.Count > 0 && !source.Any(x => x.Value?.ToString().ToLower() == Value.ToLower()))
         {
             Value = source.First().Value.ToString();
         }

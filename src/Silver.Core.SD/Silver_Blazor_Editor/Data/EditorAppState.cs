@@ -91,7 +91,8 @@ namespace Silver.Blazor.Editor.Data
             if (string.IsNullOrEmpty(id))
                 return;
 
-            pendingSolutions[id] = solution;
+            lock (pendingSolutions)
+                pendingSolutions[id] = solution;
             AddPendingSolution(id);
         }
 
@@ -104,17 +105,27 @@ namespace Silver.Blazor.Editor.Data
             if (string.IsNullOrEmpty(solutionName))
                 return;
 
-            if (!PendingSolutions.Contains(solutionName))
-                PendingSolutions.Add(solutionName);
+            lock (pendingSolutions)
+            {
+                if (!PendingSolutions.Contains(solutionName))
+                    PendingSolutions.Add(solutionName);
+            }
             SolutionPended?.Invoke(solutionName);
         }
 
-        public bool IsSolutionPending(string solutionName) => PendingSolutions.Contains(solutionName);
+        public bool IsSolutionPending(string solutionName)
+        {
+            lock (pendingSolutions)
+                return PendingSolutions.Contains(solutionName);
+        }
 
         public void RemovePendingSolution(string solutionName)
         {
-            PendingSolutions.Remove(solutionName);
-            pendingSolutions.Remove(solutionName);
+            lock (pendingSolutions)
+            {
+                PendingSolutions.Remove(solutionName);
+                pendingSolutions.Remove(solutionName);
+            }
         }
 
         /// <summary>
@@ -152,8 +163,9 @@ namespace Silver.Blazor.Editor.Data
         /// <param name="solutionId">The solution ID.</param>
         public void SaveSolution(string solutionId)
         {
-            if (solutionId != null && pendingSolutions.TryGetValue(solutionId, out var solution))
-                SaveSolution(solution);
+            lock (pendingSolutions)
+                if (solutionId != null && pendingSolutions.TryGetValue(solutionId, out var solution))
+                    SaveSolution(solution);
         }
 
         public void AddSearchResult(Guid id) => SearchResultFound.Add(id);

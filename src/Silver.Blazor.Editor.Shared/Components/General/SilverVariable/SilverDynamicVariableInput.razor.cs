@@ -59,6 +59,8 @@ public class SilverDynamicVariableInput : SilverSolutionComponentBase, IDisposab
             if (value != this.value)
             {
                 this.value = value;
+                // The editor is built once from the construction options: show a value the parent changed.
+                editor?.SetValue(value ?? "");
             }
         }
     }

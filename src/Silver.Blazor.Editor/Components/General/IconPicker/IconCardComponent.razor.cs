@@ -49,9 +49,9 @@ namespace Silver.Blazor.Editor.Components.General.IconPicker
         }
 
 
-        private void SelectIcon(FaViewModel icon)
+        private async Task SelectIcon(FaViewModel icon)
         {
-            this.IconSelected.InvokeAsync(icon);
+            await this.IconSelected.InvokeAsync(icon);
         }
     }
 }

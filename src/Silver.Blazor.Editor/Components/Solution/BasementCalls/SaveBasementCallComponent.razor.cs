@@ -107,7 +107,7 @@ namespace Silver.Blazor.Editor.Components.Solution.BasementCalls
                 showCopyMessage = false;
             }
         }
-        private void SaveBasementCall(EditContext context)
+        private async Task SaveBasementCall(EditContext context)
         {
             messageStore?.Clear();
             if (context.Validate())
@@ -117,7 +117,7 @@ namespace Silver.Blazor.Editor.Components.Solution.BasementCalls
                 es.ApplyChange(Solution, BasementCallEditModal);
                 bCallService.GetList(Solution, true);
                 appState.AddPendingSolution(Solution);
-                OnSave.InvokeAsync(BasementCallEditModal);
+                await OnSave.InvokeAsync(BasementCallEditModal);
                 invalidInput = false;
                 IsVisible = false;
             }

@@ -59,9 +59,9 @@ public partial class SearchBoxComponent : SilverSolutionComponentBase, IDisposab
        SFTextbox.AddIconAsync("append", "fa fa-search", new() { { "onclick", btn } });
    }
 
-   private void SearchClicked()
+   private async Task SearchClicked()
    {
-       OnTimeElapsed();
+       await OnTimeElapsed();
    }
 
    private void OnChange()

@@ -62,7 +62,7 @@ namespace Silver.Blazor.Editor.Components.General.FileManagement
         private void GetFiles(DirectoryEditModel directory)
         {
             var files = fileService.GetFiles(directory.Path);
-            if (files != null && files.Count > 0)
+            if (files != null)
             {
                 directory.Files = new List<FileEditModel>();
                 foreach (var file in files)

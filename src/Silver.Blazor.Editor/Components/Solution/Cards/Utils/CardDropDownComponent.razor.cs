@@ -48,7 +48,7 @@ public partial class CardDropDownComponent : SilverSolutionComponentBase
         if (!Required)
         {
             builder.OpenComponent<SfComboBox<string, BeCard>>(2);
-            builder.AddComponentParameter(3, "CssClass", CssString);
+            builder.AddComponentParameter(3, "CssClass", cssString);
             builder.AddComponentParameter(4, "Enabled", Enabled);
             builder.AddComponentParameter(5, "DataSource", (IEnumerable<BeCard>)BusinessEntityCards);
             builder.AddComponentParameter(6, "Value", Value);
@@ -76,7 +76,7 @@ public partial class CardDropDownComponent : SilverSolutionComponentBase
         else if (BusinessEntityCards != null && BusinessEntityCards.Count > 0)
         {
             builder.OpenComponent<SfDropDownList<string, BeCard>>(18);
-            builder.AddComponentParameter(19, "CssClass", CssString);
+            builder.AddComponentParameter(19, "CssClass", cssString);
             builder.AddComponentParameter(20, "Enabled", Enabled);
             builder.AddComponentParameter(21, "DataSource", (IEnumerable<BeCard>)BusinessEntityCards);
             builder.AddComponentParameter(22, "Value", Value);
@@ -110,7 +110,8 @@ public partial class CardDropDownComponent : SilverSolutionComponentBase
     protected override void OnParametersSet()
     {
         SolutionConfiguration = solutionService.GetSolutionConfigurations(Solution);
-        if (bsName != BusinessEntityName)
+        UpdateUIOnValidation();
+        if (BusinessEntityCards == null || bsName != BusinessEntityName)
         {
             // we need to get the cards from the selected BE here
             BusinessEntityCards = SolutionConfiguration.BusinessEntityCards.Where(x => x.BusinessEntity == BusinessEntityName).ToList();
@@ -118,7 +119,7 @@ public partial class CardDropDownComponent : SilverSolutionComponentBase
         }
         if (Value != null && Value.Length > 0)
         {
-            if (SelectedCard == null || SelectedCard.Name != value)
+            if (SelectedCard == null || SelectedCard.ControlId.ToString() != value)
             {
                 SelectedCard = SolutionConfiguration.BusinessEntityCards.FirstOrDefault(x => x.ControlId.ToString() == value);
                 if (SelectedCard != null)
@@ -151,7 +152,7 @@ public partial class CardDropDownComponent : SilverSolutionComponentBase
                 ValueChanged.InvokeAsync(value);
                 if (SolutionConfiguration != null)
                 {
-                    var SelectedCard = SolutionConfiguration.BusinessEntityCards.FirstOrDefault(x => x.ControlId.ToString() == value);
+                    SelectedCard = SolutionConfiguration.BusinessEntityCards.FirstOrDefault(x => x.ControlId.ToString() == value);
                     OnEditModelSelect.InvokeAsync(SelectedCard);
                 }
             }
@@ -167,6 +168,7 @@ public partial class CardDropDownComponent : SilverSolutionComponentBase
     public EventCallback<BeCard> OnEditModelSelect { get; set; }
 
     private string value;
+    private string cssString;
 
     [CascadingParameter(Name = "EditContext")]
     public EditContext? EditContext { get; set; }
@@ -175,11 +177,11 @@ public partial class CardDropDownComponent : SilverSolutionComponentBase
     {
         if (EditContext != null && EditContext.GetValidationMessages().Any() && string.IsNullOrEmpty(Value))
         {
-            CssString = "e-error";
+            cssString = CssString + " e-error";
         }
         else
         {
-            CssString = "";
+            cssString = CssString;
         }
     }
 }

@@ -30,6 +30,7 @@ namespace Silver.Blazor.Editor.Components.General
         protected override void OnParametersSet()
         {
             filter = "";
+            selectedExtensionList = new();
 
             if(SelectedExtension != null)
             {

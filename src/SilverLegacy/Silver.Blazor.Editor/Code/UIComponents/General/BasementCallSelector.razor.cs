@@ -179,7 +179,7 @@ namespace Silver.Blazor.Editor.Components.General.BasementCalls
             // So if the entered value matches an existing basement then it's not a new one
             if (!string.IsNullOrEmpty(val))
             {
-                if (basementCalls.Any(x => x.Text.Contains(val) || (x.Value).ToString().Contains(val)))
+                if (basementCalls.Any(x => x.Text == val || (x.Value).ToString() == val))
                 {
                     newBasementValue = false;
                     StateHasChanged();
@@ -202,6 +202,7 @@ namespace Silver.Blazor.Editor.Components.General.BasementCalls
         private async Task UpdateList(BasementCallEditModel bCall)
         {
             GetList();
+            newBasementValue = false;
           
             await InvokeAsync(StateHasChanged);
         }

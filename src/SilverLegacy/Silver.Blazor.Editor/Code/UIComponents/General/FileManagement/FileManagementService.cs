@@ -57,7 +57,7 @@ namespace Silver.Blazor.Editor.Components.General.FileManagement
                 {
                     result = directory;
                 }
-                else if(path.Contains(directory.Path)){
+                else if(path.StartsWith(directory.Path + Path.DirectorySeparatorChar)){
 
                     if(directory.SubDirectories != null) {
 
@@ -75,7 +75,7 @@ namespace Silver.Blazor.Editor.Components.General.FileManagement
                         {
                             // search the children
 
-                            dir = directory.SubDirectories.FirstOrDefault(d => path.Contains(d.Path));
+                            dir = directory.SubDirectories.FirstOrDefault(d => path.StartsWith(d.Path + Path.DirectorySeparatorChar));
 
                             if(dir != null) {
                                 IsPathInDirectory(path, dir, out result); 

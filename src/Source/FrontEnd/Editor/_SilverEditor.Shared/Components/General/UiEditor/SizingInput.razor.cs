@@ -79,6 +79,10 @@ namespace Silver.Blazor.Editor.Components.General.UiEditor
             {
                 isGroupByAuto = true;
             }
+            else
+            {
+                isGroupByAuto = false;
+            }
 
         }
 
