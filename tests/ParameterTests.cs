@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.Text.Json;
+using BlazorMonaco.Editor;
 using Microsoft.AspNetCore.Components;
 using Silver.Blazor.Editor.Components.General;
 using Silver.Blazor.Editor.Components.General.ParametersAndConditions;
@@ -55,12 +56,18 @@ public class ParameterTests : EditorTest
         Assert.Equal("STRING", JSInterop.VerifyInvoke("fillSuggestion").Arguments[1]);
     }
 
-    [Fact] // job 22: a value the parent changes reaches the editor that was built with the old one
-    public void DynamicVariableInput_ShowsAValueTheParentChanged()
+    [Fact] // job 22: a value the parent changes reaches the editor that was built with the old one, and only such a value
+    public async Task DynamicVariableInput_ShowsAValueTheParentChanged()
     {
         var cut = Render<SilverDynamicVariableInput>(p => p.AddCascadingValue(Solution).Add(x => x.Value, "old"));
         cut.Render(p => p.Add(x => x.Value, "new"));
         Assert.Equal("new", JSInterop.VerifyInvoke("blazorMonaco.editor.setValue").Arguments[1]);
+
+        JSInterop.Setup<string>("blazorMonaco.editor.getValue", _ => true).SetResult("typed");
+        var editor = cut.FindComponent<StandaloneCodeEditor>().Instance;
+        await cut.InvokeAsync(() => editor.OnDidChangeModelContent.InvokeAsync(new ModelContentChangedEvent()));
+        cut.Render(p => p.Add(x => x.Value, "new")); // passed again, as a cascading value's change does
+        JSInterop.VerifyInvoke("blazorMonaco.editor.setValue", 1);
     }
 
     [Fact] // job 22: '$' opens the suggestions inside JSON strings too, and a suggestion replaces the '$' as the textbox's do

@@ -47,6 +47,7 @@ public class SilverDynamicVariableInput : SilverSolutionComponentBase, IDisposab
     public DynamicVariableTypes DynamicVariableType { get; set; } = DynamicVariableTypes.STRING;
 
     private string value;
+    private string parentValue;
     /// <summary>
     /// Gets or sets the value of the component.
     /// </summary>
@@ -58,10 +59,12 @@ public class SilverDynamicVariableInput : SilverSolutionComponentBase, IDisposab
         {
             if (value != this.value)
             {
-                this.value = value;
                 // The editor is built once from the construction options: show a value the parent changed.
-                editor?.SetValue(value ?? "");
+                if (value != parentValue)
+                    editor?.SetValue(value ?? "");
+                this.value = value;
             }
+            parentValue = value;
         }
     }
 
