@@ -125,7 +125,7 @@ namespace Silver.Blazor.Editor.Components.General
                 builder.AddComponentParameter(1, "Enabled", this.Enabled);
                 builder.AddComponentParameter(2, "Placeholder", this.PlaceHolder);
                 builder.AddComponentParameter(3, "Width", this.Width);
-                builder.AddComponentParameter(4, "DataSource", (IEnumerable<ActionVariableMeta>)this.DataSource);
+                builder.AddComponentParameter(4, "DataSource", this.DataSource);
                 builder.AddComponentParameter(5, "CssClass", "action-meta-selector");
                 builder.AddComponentParameter(6, "Value", this.Value);
                 builder.AddComponentParameter(7, "ValueChanged", EventCallback.Factory.Create<string>(this, selected => this.Value = selected));

@@ -36,7 +36,7 @@ public class SecurityPropertiesDropdown : SilverSolutionComponentBase
         builder.AddAttribute(2, "Enabled", Enabled);
         builder.AddAttribute(3, "AllowFiltering", true);
         builder.AddAttribute(4, "FilterType", FilterType.Contains);
-        builder.AddAttribute(5, "DataSource", (IEnumerable<SilverComboBoxModel>)source);
+        builder.AddAttribute(5, "DataSource", source);
         builder.AddAttribute(6, "Value", Value);
         builder.AddAttribute(7, "ValueChanged", EventCallback.Factory.Create<string>(this, newValue => Value = newValue));
         builder.AddAttribute(8, "ValueExpression", (Expression<Func<string>>)(() => Value));

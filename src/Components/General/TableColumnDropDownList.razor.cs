@@ -20,7 +20,7 @@ public class TableColumnDropDownList : SilverSolutionComponentBase
         builder.AddAttribute(1, "AllowFiltering", true);
         builder.AddAttribute(2, "FilterType", FilterType.Contains);
         builder.AddAttribute(3, "FilterBarPlaceholder", "Search Columns");
-        builder.AddAttribute(4, "DataSource", (IEnumerable<DbColumnInfo>)Columns);
+        builder.AddAttribute(4, "DataSource", Columns);
         builder.AddAttribute(5, "Enabled", Columns != null && Columns.Count > 0);
         builder.AddAttribute(6, "Value", Value);
         builder.AddAttribute(7, "ValueChanged", EventCallback.Factory.Create<string>(this, newValue => Value = newValue));

@@ -119,7 +119,7 @@ namespace Silver.Blazor.Editor.Components.General.Dropdowns
             builder.OpenComponent<SfDropDownList<string, SilverComboBoxModel>>(0);
             builder.AddComponentParameter(1, "HtmlAttributes", new Dictionary<string, object> { { "title", Title } });
             builder.AddComponentParameter(2, "Enabled", enabled);
-            builder.AddComponentParameter(3, "DataSource", (IEnumerable<SilverComboBoxModel>)GetDropdownSource());
+            builder.AddComponentParameter(3, "DataSource", GetDropdownSource());
             builder.AddComponentParameter(4, "CssClass", GetDataTypeDropDownCssClass());
             builder.AddComponentParameter(5, "Value", Value);
             builder.AddComponentParameter(6, "ValueChanged", EventCallback.Factory.Create<string>(this, newValue => Value = newValue));

@@ -95,7 +95,7 @@ namespace Silver.Blazor.Editor.Components.General.FileManagement
                     __builder.OpenElement(0, "div");
                     __builder.AddAttribute(1, "class", "file-container " + (file.IsSelected ? "active" : ""));
                     __builder.AddEventStopPropagationAttribute(2, "onclick", true);
-                    __builder.AddAttribute(3, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, () => FileClickHandler(file)));
+                    __builder.AddAttribute(3, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => FileClickHandler(file)));
                     __builder.AddMarkupContent(4, "<div class=\"file-icon\"><i class=\"far fa-file-alt\"></i></div>\n            ");
                     __builder.OpenElement(5, "div");
                     __builder.AddAttribute(6, "class", "file-label");

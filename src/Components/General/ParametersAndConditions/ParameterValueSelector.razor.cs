@@ -151,7 +151,7 @@ namespace Silver.Blazor.Editor.Components.General.ParametersAndConditions
 
                     case SilverParameterType.BusinessEntityList:
                         builder.OpenComponent<SfDropDownList<string, string>>(58);
-                        builder.AddComponentParameter(59, "DataSource", (IEnumerable<string>)BusinessEntityList);
+                        builder.AddComponentParameter(59, "DataSource", BusinessEntityList);
                         builder.AddComponentParameter(60, "Value", Parameter.Value);
                         builder.AddComponentParameter(61, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Parameter.Value = value));
                         builder.AddComponentParameter(62, "ValueExpression", (Expression<Func<string>>)(() => Parameter.Value));
@@ -160,7 +160,7 @@ namespace Silver.Blazor.Editor.Components.General.ParametersAndConditions
 
                     case SilverParameterType.SbelList:
                         builder.OpenComponent<SfDropDownList<string, string>>(63);
-                        builder.AddComponentParameter(64, "DataSource", (IEnumerable<string>)SbelList);
+                        builder.AddComponentParameter(64, "DataSource", SbelList);
                         builder.AddComponentParameter(65, "Value", Parameter.Value);
                         builder.AddComponentParameter(66, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Parameter.Value = value));
                         builder.AddComponentParameter(67, "ValueExpression", (Expression<Func<string>>)(() => Parameter.Value));

@@ -53,7 +53,7 @@ public class SilverDynamicVariableTextbox:SilverSolutionComponentBase
         builder.AddAttribute(11, "AllowSpaces", false);
         builder.AddAttribute(12, "ShowMentionChar", false);
         builder.AddAttribute(13, "MentionChar", TriggerCharacter);
-        builder.AddAttribute(14, "DataSource", (IEnumerable<MonacoSuggestionModel>)GetSuggestions());
+        builder.AddAttribute(14, "DataSource", GetSuggestions());
         builder.AddAttribute(15, "ChildContent", (RenderFragment)(fieldBuilder =>
         {
             fieldBuilder.OpenComponent<MentionFieldSettings>(16);

@@ -40,7 +40,7 @@ public class SilverIncomingVariableDataSelectorComponent:SilverSolutionComponent
         if (DataSourceInput != null && DataSourceInput.Count > 0)
         {
             builder.OpenComponent<SfDropDownList<string, ActionVariableMeta>>(0);
-            builder.AddAttribute(1, "DataSource", (IEnumerable<ActionVariableMeta>)DataSourceInput);
+            builder.AddAttribute(1, "DataSource", DataSourceInput);
             builder.AddAttribute(2, "Value", Value);
             builder.AddAttribute(3, "ValueChanged", EventCallback.Factory.Create<string>(this, newValue => Value = newValue));
             builder.AddAttribute(4, "ValueExpression", (Expression<Func<string>>)(() => Value));

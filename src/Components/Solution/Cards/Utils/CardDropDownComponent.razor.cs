@@ -50,7 +50,7 @@ public partial class CardDropDownComponent : SilverSolutionComponentBase
             builder.OpenComponent<SfComboBox<string, BeCard>>(2);
             builder.AddComponentParameter(3, "CssClass", cssString);
             builder.AddComponentParameter(4, "Enabled", Enabled);
-            builder.AddComponentParameter(5, "DataSource", (IEnumerable<BeCard>)BusinessEntityCards);
+            builder.AddComponentParameter(5, "DataSource", BusinessEntityCards);
             builder.AddComponentParameter(6, "Value", Value);
             builder.AddComponentParameter(7, "ValueChanged", EventCallback.Factory.Create<string>(this, selected => Value = selected));
             builder.AddComponentParameter(8, "ValueExpression", (Expression<Func<string>>)(() => Value));
@@ -78,7 +78,7 @@ public partial class CardDropDownComponent : SilverSolutionComponentBase
             builder.OpenComponent<SfDropDownList<string, BeCard>>(18);
             builder.AddComponentParameter(19, "CssClass", cssString);
             builder.AddComponentParameter(20, "Enabled", Enabled);
-            builder.AddComponentParameter(21, "DataSource", (IEnumerable<BeCard>)BusinessEntityCards);
+            builder.AddComponentParameter(21, "DataSource", BusinessEntityCards);
             builder.AddComponentParameter(22, "Value", Value);
             builder.AddComponentParameter(23, "ValueChanged", EventCallback.Factory.Create<string>(this, selected => Value = selected));
             builder.AddComponentParameter(24, "ValueExpression", (Expression<Func<string>>)(() => Value));
