@@ -276,7 +276,7 @@ public class FileSelectorComponent : SilverSolutionComponentBase, IDisposable
 
     #endregion
 
-    #region Try Fix
+    #region Subscriptions
 
     private FileManagerShareState? subscribedFileManagerShareState;
 

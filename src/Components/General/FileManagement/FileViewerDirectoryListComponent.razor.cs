@@ -69,7 +69,7 @@ public class FileViewerDirectoryListComponent : SilverSolutionComponentBase, IDi
 
     #endregion
 
-    #region TryFix
+    #region Subscriptions
 
     private FileManagerShareState? subscribedFileManagerShareState;
 
