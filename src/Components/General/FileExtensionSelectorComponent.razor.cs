@@ -88,9 +88,7 @@ namespace Silver.Blazor.Editor.Components.General
 
         List<FileExtensionViewModel> GetFilteredList()
         {
-            var list = ExtensionList.Where(x => x.Extension.ToLower().Contains(filter.ToLower()) || x.Description.ToLower().Contains(filter.ToLower()) || x.Group.ToLower().Contains(filter.ToLower())).ToList();
-
-            return list;
+            return ExtensionList.Where(x => x.Extension.ToLower().Contains(filter.ToLower()) || x.Description.ToLower().Contains(filter.ToLower()) || x.Group.ToLower().Contains(filter.ToLower())).ToList();
         }
     }
 }

@@ -70,16 +70,14 @@ public partial class QueryWhereComponent : SilverSolutionComponentBase
            }
 
            var entities = baseEntityService.GetBaseEntityList(Solution);
-           var datatype = entities.SelectMany(b => b.Properties.Property.Select(p => p)).ToList();
+           var properties = entities.SelectMany(b => b.Properties.Property.Select(p => p)).ToList();
 
            if (baseEntity != null)
            {
-               datatype = entities.Where(x => x.Name == baseEntity).SelectMany(b => b.Properties.Property.Select(p => p)).ToList();
+               properties = entities.Where(x => x.Name == baseEntity).SelectMany(b => b.Properties.Property.Select(p => p)).ToList();
            }
 
-           var item2 = datatype.FirstOrDefault(x => x.BaseEntityPropertyName == property).DataType;
-
-           whereAppend.DataType = item2;
+           whereAppend.DataType = properties.FirstOrDefault(x => x.BaseEntityPropertyName == property).DataType;
            InvokeAsync(StateHasChanged);
        });
    }

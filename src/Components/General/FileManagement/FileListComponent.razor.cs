@@ -69,13 +69,11 @@ namespace Silver.Blazor.Editor.Components.General.FileManagement
         }
         private List<DirectoryEditModel> FilteredDirectories()
         {
-            var filteredDirectories = Directory!.SubDirectories!.Where(d => d.Name.ToLower().Trim().Contains(searchResult.ToLower().Trim())).ToList();
-            return filteredDirectories;
+            return Directory!.SubDirectories!.Where(d => d.Name.ToLower().Trim().Contains(searchResult.ToLower().Trim())).ToList();
         }
         private List<FileEditModel> FilteredFiles()
         {
-            var filteredFiles = Directory!.Files!.Where(d => d.Name.ToLower().Trim().Contains(searchResult.ToLower().Trim())).ToList();
-            return filteredFiles;
+            return Directory!.Files!.Where(d => d.Name.ToLower().Trim().Contains(searchResult.ToLower().Trim())).ToList();
         }
     }
 }

@@ -392,7 +392,6 @@ public class FileSelectorComponent : SilverSolutionComponentBase, IDisposable
 
     private void DirectoryFilteredChanged(string text)
     {
-        var oldText = text;
         OnDirectoryFilterChange.InvokeAsync(text);
     }
 

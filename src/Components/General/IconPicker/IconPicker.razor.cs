@@ -95,8 +95,8 @@ public partial class IconPicker : SilverSolutionComponentBase
     {
         if (!string.IsNullOrEmpty(value))
         {
-            var tempval = IconList.Where(x => x.FamilyStyle.ToLower().Contains(value.ToLower())).ToList();
-            return tempval.Where(x =>
+            var familyIcons = IconList.Where(x => x.FamilyStyle.ToLower().Contains(value.ToLower())).ToList();
+            return familyIcons.Where(x =>
             {
                 if (x.SearchTerms.Any(se => se.ToLower().Contains(filter.ToLower())) || x.IconName.ToLower().Contains(filter.ToLower()))
                     return true;

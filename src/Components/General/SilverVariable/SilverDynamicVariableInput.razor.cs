@@ -277,8 +277,7 @@ public class SilverDynamicVariableInput : SilverSolutionComponentBase, IDisposab
     #endregion
     public async Task<string> GetValueAsync()
     {
-        var res = await editor.GetValue();
-        return res;
+        return await editor.GetValue();
     }
 
     void IDisposable.Dispose()
