@@ -21,7 +21,7 @@ public class ConditionEditorTests : EditorTest
         return items;
     }
 
-    [Fact] // job 15
+    [Fact]
     public void Constraints_AddARow_DataTypeAndOperatorsFollowTheProperty_NullOperatorHidesTheValue()
     {
         var constraints = new ConstraintsEditModel();
@@ -51,7 +51,7 @@ public class ConditionEditorTests : EditorTest
         Assert.NotNull(cut.Find("button[title=Delete]"));
     }
 
-    [Fact] // job 15: comparing with a data source, the data type follows the chosen field
+    [Fact] // comparing with a data source, the data type follows the chosen field
     public void Constraints_DataTypeFollowsTheChosenDataSourceField()
     {
         var constraints = new ConstraintsEditModel();
@@ -66,7 +66,7 @@ public class ConditionEditorTests : EditorTest
         Assert.Equal("datetime", constraints.Constraint[0].DataType);
     }
 
-    [Fact] // job 16
+    [Fact]
     public void QueryWhere_AddSetsTheDataTypeFromTheBaseEntity_AndRemoves()
     {
         var where = new Where();
@@ -88,7 +88,7 @@ public class ConditionEditorTests : EditorTest
         Assert.Equal(2, changes);
     }
 
-    [Theory] // job 16: "in" shows the lookup instead of the value, null operators hide the value and its data type
+    [Theory] // "in" shows the lookup instead of the value, null operators hide the value and its data type
     [InlineData("Equal", false, true)]
     [InlineData("In", true, false)]
     [InlineData("IsNull", false, false)]

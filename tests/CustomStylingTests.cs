@@ -12,7 +12,7 @@ public class CustomStylingTests : EditorTest
 {
     private ICssService Css => Services.GetRequiredService<ICssService>();
 
-    [Fact] // job 23
+    [Fact]
     public async Task Editor_ListsCssErrorsAndRaisesSaveAndCancel()
     {
         var model = new CustomStylingModel { Name = "Brand", StylingType = CustomStylingType.Css };
@@ -38,7 +38,7 @@ public class CustomStylingTests : EditorTest
         Assert.Equal(CustomStylingType.Scss, model.StylingType);
     }
 
-    [Theory] // job 23: CSS syntax
+    [Theory] // CSS syntax
     [InlineData("color: ;{", true)]
     [InlineData(".a { color red; }", true)]
     [InlineData("{ color: red; }", true)]
@@ -49,7 +49,7 @@ public class CustomStylingTests : EditorTest
     public void ValidateCssSyntax_ListsErrorsOnlyForFaultyCss(string css, bool faulty)
         => Assert.Equal(faulty, Css.ValidateCssSyntax(css).Count > 0);
 
-    [Fact] // job 23: SCSS compiled by sass
+    [Fact] // SCSS compiled by sass
     public void ValidateScss_CompilesOrReportsTheError()
     {
         var ok = Css.ValidateScss("$c: red; a { color: $c; }");

@@ -22,7 +22,7 @@ public class DependencyTests : EditorTest
     private static IElement Header(IRenderedComponent<DependencyComponentRow> cut, string name)
         => cut.FindAll("div.header").First(h => h.QuerySelector("label.name").TextContent == name);
 
-    [Fact] // job 29
+    [Fact]
     public void DependencyRow_SelectsChildrenCollapsesAndMarksSuggestions()
     {
         var tree = Tree();
@@ -47,7 +47,7 @@ public class DependencyTests : EditorTest
         Assert.Equal(4, cut.FindAll("div.header").Count);
     }
 
-    [Theory] // job 29: system-level controllers cannot be selected unless allowed
+    [Theory] // system-level controllers cannot be selected unless allowed
     [InlineData(true, true)]
     [InlineData(false, false)]
     public void DependencyRow_HidesCheckboxOfSystemController(bool disableSystemLevel, bool hidden)
@@ -60,7 +60,7 @@ public class DependencyTests : EditorTest
         Assert.DoesNotContain("invisible", Header(cut, "CustomerController").QuerySelector(".e-checkbox-wrapper").ClassName);
     }
 
-    [Fact] // job 29: unselecting releases the whole branch
+    [Fact] // unselecting releases the whole branch
     public void ToggleChildren_SelectsAndReleasesGrandchildren()
     {
         var tree = Tree();

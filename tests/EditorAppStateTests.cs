@@ -24,7 +24,7 @@ public class EditorAppStateTests : EditorTest
         base.Dispose(disposing);
     }
 
-    [Fact] // job 36
+    [Fact]
     public void InvokeCalls_RaiseTheirEvents()
     {
         var raised = new List<string>();
@@ -45,7 +45,7 @@ public class EditorAppStateTests : EditorTest
         Assert.Equal(new[] { "data type", "basement call", "success saved", "error failed", "method", "tab True" }, raised);
     }
 
-    [Fact] // job 36: a pending solution is kept until it is saved
+    [Fact] // a pending solution is kept until it is saved
     public void PendingSolution_IsKeptThenSavedAsJson()
     {
         using var scope = new StaticConfigurationScope(new SilverApplicationConfiguration { SolutionsFolder = folder });
@@ -66,7 +66,7 @@ public class EditorAppStateTests : EditorTest
         Assert.Empty(State.PendingSolutions);
     }
 
-    [Fact] // job 36: the application configuration is written, the previous file kept as .bak
+    [Fact] // the application configuration is written, the previous file kept as .bak
     public void SaveApplicationConfiguration_WritesFileAndBackup()
     {
         string path = Path.Combine(folder, "config", "application.json");

@@ -13,7 +13,7 @@ public class FieldEditorTests : EditorTest
 {
     private Property CustomerProperty(string name) => Solution.BusinessEntities[0].GetBaseProperty(name);
 
-    [Fact] // job 1
+    [Fact]
     public void FormatEditor_PreviewsTheMask_CopiesASample_AndAppliesTheFormat()
     {
         string applied = null;
@@ -36,7 +36,7 @@ public class FieldEditorTests : EditorTest
         Assert.Empty(cut.FindAll(".e-dialog"));
     }
 
-    [Fact] // job 1: the formats used in the solution, each with how often
+    [Fact] // the formats used in the solution, each with how often
     public void FormatEditor_CountsTheFormatsInUse()
     {
         Solution.BusinessEntities[1].BaseEntity[0].Property[0].Format = "00000";
@@ -48,7 +48,7 @@ public class FieldEditorTests : EditorTest
         Assert.Equal(new[] { "(999) 000-0000 1 times used", "00/00/0000 1 times used", "00000 2 times used", "#,##0.00 1 times used" }, used);
     }
 
-    [Fact] // job 4
+    [Fact]
     public void FileExtensionSelector_GroupsWithIcons_Searches_AndReturnsTheCheckedExtensions()
     {
         string applied = null;
@@ -74,7 +74,7 @@ public class FieldEditorTests : EditorTest
         Assert.Equal(".pdf,.txt", applied);
     }
 
-    [Fact] // job 5
+    [Fact]
     public void RichTextToolbar_FillsTheDefaultTools_AndAppliesTheChosenOnes()
     {
         var notes = CustomerProperty("Notes");
@@ -102,7 +102,7 @@ public class FieldEditorTests : EditorTest
         Assert.Equal(new[] { "Redo" }, applied);
     }
 
-    [Fact] // job 7
+    [Fact]
     public void ApplyDiscard_ShowsUnsavedChangesOnceTheModelChanges()
     {
         var customer = Solution.BusinessEntities[0];
@@ -114,7 +114,7 @@ public class FieldEditorTests : EditorTest
         Assert.Equal("Discard", cut.Find("button").TextContent);
     }
 
-    [Fact] // job 8
+    [Fact]
     public void ButtonStyle_PreviewFollowsTheSwitchesIconClassAndText()
     {
         var style = new SilverButtonStyle { Icon = "fas fa-save", ButtonClass = "btn", ButtonText = "Save" };
@@ -135,7 +135,7 @@ public class FieldEditorTests : EditorTest
         Assert.Equal("fas fa-save", preview().QuerySelector("i").ClassName);
     }
 
-    [Fact] // job 9
+    [Fact]
     public void CssStyleEditor_TypedStyleReachesThePreviewAndIsRaised()
     {
         string raised = null;
@@ -145,7 +145,7 @@ public class FieldEditorTests : EditorTest
         Assert.Equal("height:80%;width:50px;color:red;", cut.Find(".d-flex > div").GetAttribute("style"));
     }
 
-    [Fact] // job 10
+    [Fact]
     public void DataTableViewer_ShowsColumnsAndRows_AndSearchKeepsMatchingRows()
     {
         var table = new DataTable();

@@ -36,7 +36,7 @@ public class FileSelectorTests : EditorTest
     private static List<string> Texts(IRenderedComponent<FileSelectorComponent> cut, string css)
         => cut.FindAll(css).Select(x => x.TextContent.Trim()).OrderBy(x => x).ToList();
 
-    [Fact] // job 14
+    [Fact]
     public void FileSelector_BrowsesTheSolutionDirectories_AndReturnsShortenedPaths()
     {
         List<string> selected = null;
@@ -61,7 +61,7 @@ public class FileSelectorTests : EditorTest
         Assert.Empty(cut.FindAll(".e-dialog"));
     }
 
-    [Fact] // job 14: the search keeps the sub-folders and files whose names match
+    [Fact] // the search keeps the sub-folders and files whose names match
     public void FileSelector_SearchFiltersFoldersAndFiles()
     {
         var cut = Show(FileSelectionMode.Multiple);
@@ -74,7 +74,7 @@ public class FileSelectorTests : EditorTest
         Assert.Empty(cut.FindAll(".file-label"));
     }
 
-    [Theory] // job 14: selecting with nothing chosen tells the user
+    [Theory] // selecting with nothing chosen tells the user
     [InlineData(FileSelectionMode.Single, "There is no file selected")]
     [InlineData(FileSelectionMode.Multiple, "There is no files selected")]
     [InlineData(FileSelectionMode.Folder, "There is no directory selected")]

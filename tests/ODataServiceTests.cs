@@ -84,7 +84,7 @@ public class ODataServiceTests(ODataServerFixture server) : EditorTest, IClassFi
 {
     private IODataService OData => Services.GetRequiredService<IODataService>();
 
-    [Fact] // job 31
+    [Fact]
     public async Task ReachableServer_IsAvailableAndItsMetadataParsed()
     {
         string address = server.Address + "/odata/$metadata";
@@ -100,7 +100,7 @@ public class ODataServiceTests(ODataServerFixture server) : EditorTest, IClassFi
         Assert.False(OData.Entities[0].Property[0].Nullable);
     }
 
-    [Theory] // job 31: the address is checked before anything is sent
+    [Theory] // the address is checked before anything is sent
     [InlineData("", "Server API address is null")]
     [InlineData("not an address", "Server API address is invalid")]
     [InlineData("ftp://127.0.0.1/odata", "Server API address scheme is invalid")]
@@ -111,7 +111,7 @@ public class ODataServiceTests(ODataServerFixture server) : EditorTest, IClassFi
         Assert.Equal(("false", message), (status["Status"], status["Message"]));
     }
 
-    [Fact] // job 31: an HTTP error status
+    [Fact] // an HTTP error status
     public async Task ServerError_IsReportedAndGivesNoMetadata()
     {
         string address = server.Address + "/broken";
@@ -122,7 +122,7 @@ public class ODataServiceTests(ODataServerFixture server) : EditorTest, IClassFi
         Assert.Null(await OData.GetEdmxObject(address));
     }
 
-    [Theory] // job 31: a domain with an authentication profile
+    [Theory] // a domain with an authentication profile
     [InlineData("no-such-profile", "Save the domain and its authentication profile", null)]
     [InlineData("catalog-sign-in", "Authorization required.", "true")]
     public async Task Profile_UnknownOrNeedingSignIn(string profileId, string message, string requiresAuthorization)

@@ -35,7 +35,7 @@ public class ParameterTests : EditorTest
         return cut.FindAll("li.e-item").Select(li => li.Id).ToArray();
     }
 
-    [Fact] // job 22
+    [Fact]
     public void DynamicVariableTextbox_SuggestsSecurityVariablesAndDialogReturnsEditedText()
     {
         var texts = new List<string>();
@@ -56,7 +56,7 @@ public class ParameterTests : EditorTest
         Assert.Equal("STRING", JSInterop.VerifyInvoke("fillSuggestion").Arguments[1]);
     }
 
-    [Fact] // job 22: a value the parent changes reaches the editor that was built with the old one, and only such a value
+    [Fact] // a value the parent changes reaches the editor that was built with the old one, and only such a value
     public async Task DynamicVariableInput_ShowsAValueTheParentChanged()
     {
         var cut = Render<SilverDynamicVariableInput>(p => p.AddCascadingValue(Solution).Add(x => x.Value, "old"));
@@ -70,7 +70,7 @@ public class ParameterTests : EditorTest
         JSInterop.VerifyInvoke("blazorMonaco.editor.setValue", 1);
     }
 
-    [Fact] // job 22: '$' opens the suggestions inside JSON strings too, and a suggestion replaces the '$' as the textbox's do
+    [Fact] // '$' opens the suggestions inside JSON strings too, and a suggestion replaces the '$' as the textbox's do
     public void DynamicVariableInput_DollarOpensSuggestionsInJsonStringsThatReplaceIt()
     {
         Render<SilverDynamicVariableInput>(p => p.AddCascadingValue(Solution).AddCascadingValue("DynamicVariableType", DynamicVariableTypes.JSON));
@@ -96,7 +96,7 @@ public class ParameterTests : EditorTest
         Assert.Equal("""[[8,"$User name","SilverSession.UserName"],[4,"$User name","SilverSession.UserName"]]""", suggestions);
     }
 
-    [Fact] // job 26
+    [Fact]
     public void ParameterRow_TypeMenuSwitchesValueEditorAndRemoveIsRaised()
     {
         var parameter = new SilverParameter { Name = "Phone", ParameterType = SilverParameterType.Constant, Value = "x" };
@@ -117,7 +117,7 @@ public class ParameterTests : EditorTest
         Assert.Same(parameter, removed);
     }
 
-    [Theory] // job 26: a security value is kept while there are no security properties to check it against
+    [Theory] // a security value is kept while there are no security properties to check it against
     [InlineData(false)]
     [InlineData(true)]
     public void SecurityDropdown_KeepsTheValueWithoutSecurityProperties(bool signedIn)
@@ -127,7 +127,7 @@ public class ParameterTests : EditorTest
         Assert.Equal("UserId", cut.Instance.Value);
     }
 
-    [Fact] // job 26: the type menu offers what is available and allowed
+    [Fact] // the type menu offers what is available and allowed
     public void ParameterValueSelector_TypeMenuLimitedByAvailableAndAllowed()
     {
         var cut = RenderWithSolution<ParameterValueSelector>(p => p
@@ -139,7 +139,7 @@ public class ParameterTests : EditorTest
         Assert.Equal(new[] { "BusinessEntityList", "Constant" }, TypeMenu(cut));
     }
 
-    [Theory] // job 26: a row warns when its property may be null
+    [Theory] // a row warns when its property may be null
     [InlineData("Phone", true)]
     [InlineData("Name", false)]
     public void ParameterRow_WarnsAboutNotRequiredProperty(string property, bool warned)
@@ -151,7 +151,7 @@ public class ParameterTests : EditorTest
         Assert.Equal(warned, cut.Markup.Contains("Possible null value (Property is not required)"));
     }
 
-    [Theory] // job 27
+    [Theory]
     [InlineData("BusinessEntity", "Customer", "BusinessEntityProperty:Customer.Phone")]
     [InlineData("External User", null, "SilverSession.Phone")]
     public void GenerateParameter_ReturnsEntityPropertyOrSessionProperty(string source, string entity, string expected)

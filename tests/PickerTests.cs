@@ -27,7 +27,7 @@ public class PickerTests : EditorTest
 
     private BusinessEntityEditModel Customer => Solution.BusinessEntities.First(x => x.Name == "Customer");
 
-    [Fact] // job 2
+    [Fact]
     public void DomainDropdowns_ListDomainsAndTheIdentifiersOfTheChosenOne()
     {
         string domain = null;
@@ -40,7 +40,7 @@ public class PickerTests : EditorTest
         Assert.Equal(new[] { "Customers", "Orders" }, Open(identifiers));
     }
 
-    [Fact] // job 2: a single domain is chosen by itself, and so is its single identifier
+    [Fact] // a single domain is chosen by itself, and so is its single identifier
     public void DomainDropdowns_ChooseTheOnlyDomainAndIdentifierByThemselves()
     {
         Solution.Configuration.OdataDomains.Clear();
@@ -56,7 +56,7 @@ public class PickerTests : EditorTest
         Assert.Equal("dbo", identifier);
     }
 
-    [Fact] // job 6
+    [Fact]
     public void ActionVariableDropdown_ListsTheActionsVariablesAndRaisesTheChoice()
     {
         var action = new DataParserAction
@@ -87,7 +87,7 @@ public class PickerTests : EditorTest
         Assert.Equal("Rows", chosen.Name);
     }
 
-    [Fact] // job 11
+    [Fact]
     public void DatatypeDropdown_OffersTheTypesOfATinyintColumnAndRaisesTheChange()
     {
         var isActive = Customer.GetBaseProperty("IsActive");
@@ -107,7 +107,7 @@ public class PickerTests : EditorTest
         Assert.Equal(1, appStateEvents);
     }
 
-    [Fact] // job 11: the example binds each dropdown to its property's DataType, which the error frame reads
+    [Fact] // the example binds each dropdown to its property's DataType, which the error frame reads
     public void ExampleDataTypeSection_PickingAnAllowedTypeClearsTheErrorFrame()
     {
         var cut = RenderWithSolution<Entities>();
@@ -120,7 +120,7 @@ public class PickerTests : EditorTest
         Assert.DoesNotContain("e-error", isActive.Find(".e-ddl").ClassName);
     }
 
-    [Fact] // job 11: only the types allowed for the column, the first one when the value is not one of them
+    [Fact] // only the types allowed for the column, the first one when the value is not one of them
     public void DatatypeDropdown_ReplacesAValueTheColumnDoesNotAllowWithTheFirstAllowed()
     {
         string bound = null;
@@ -133,7 +133,7 @@ public class PickerTests : EditorTest
         Assert.Equal(new[] { "Boolean", "String" }, Open(cut));
     }
 
-    [Theory] // job 11: DataTypeValidation for tinyint and char columns
+    [Theory] // DataTypeValidation for tinyint and char columns
     [InlineData("tinyint", "bool", false, 0, true)]
     [InlineData("tinyint", "bool", true, 0, false)]
     [InlineData("tinyint", "int", false, 0, false)]
@@ -151,7 +151,7 @@ public class PickerTests : EditorTest
         Assert.Equal(invalid, result.StartsWith("Invalid"));
     }
 
-    [Fact] // job 12
+    [Fact]
     public void BusinessEntityDropdown_ListsTheNamedEntitiesAndRaisesTheChosenOne()
     {
         Solution.BusinessEntities.Add(new BusinessEntityEditModel());
@@ -166,7 +166,7 @@ public class PickerTests : EditorTest
         Assert.Same(Solution.BusinessEntities[1], model);
     }
 
-    [Fact] // job 12: a disabled entity is marked and cannot be selected
+    [Fact] // a disabled entity is marked and cannot be selected
     public void BusinessEntityDropdown_RefusesADisabledEntity()
     {
         var order = Solution.BusinessEntities.First(x => x.Name == "Order");
@@ -181,7 +181,7 @@ public class PickerTests : EditorTest
         Assert.NotEmpty(cut.FindAll(".e-list-item")); // still open, nothing chosen
     }
 
-    [Fact] // job 13
+    [Fact]
     public void PropertyDropdown_GroupsByBaseEntityAndPrefixesOnlyLinkedProperties()
     {
         string value = null;
@@ -199,7 +199,7 @@ public class PickerTests : EditorTest
         Assert.Equal("Phone", value);
     }
 
-    [Fact] // job 13: excluded and non-searchable properties left out; a value that does not exist corrected
+    [Fact] // excluded and non-searchable properties left out; a value that does not exist corrected
     public void PropertyDropdown_LeavesOutExcludedAndUnsearchableProperties_AndCorrectsAnUnknownValue()
     {
         var cut = RenderWithSolution<BusinessEntityPropertyDropDown>(p => p.Add(x => x.BusinessEntity, Customer)

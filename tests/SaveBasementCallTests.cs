@@ -19,7 +19,7 @@ public class SaveBasementCallTests : EditorTest
     private static List<string> Messages(IRenderedComponent<SaveBasementCallComponent> cut)
         => cut.FindAll(".validation-message").Select(x => x.TextContent).ToList();
 
-    [Fact] // job 17
+    [Fact]
     public void Save_ValidCall_IsAddedToTheSolutionAndMarksItPending()
     {
         var call = new BasementCallEditModel { Name = " GetInvoices ", Function = "Basement:GetInvoices(@CustomerId:Id)", BasementDomain = "ShopDb", BasementDomainIdentifier = "sales" };
@@ -38,7 +38,7 @@ public class SaveBasementCallTests : EditorTest
         Assert.Empty(cut.FindAll(".e-dialog"));
     }
 
-    [Fact] // job 17: the solution keeps the call as it was saved
+    [Fact] // the solution keeps the call as it was saved
     public void Save_LaterEditsInTheDialog_DoNotReachTheSolution()
     {
         var cut = OpenDialog(new BasementCallEditModel { Name = "ProbeCall1", Function = "Basement:Probe()", BasementDomain = "ShopDb", BasementDomainIdentifier = "dbo" });
@@ -50,7 +50,7 @@ public class SaveBasementCallTests : EditorTest
         Assert.Equal(new[] { "GetCustomers", "GetOrders", "ProbeCall1" }, Solution.BasementCalls.Select(x => x.Name));
     }
 
-    [Fact] // job 17: every required field is asked for, nothing saved
+    [Fact] // every required field is asked for, nothing saved
     public void Save_EmptyCall_ListsTheRequiredFields()
     {
         var cut = OpenDialog(new BasementCallEditModel());
@@ -62,7 +62,7 @@ public class SaveBasementCallTests : EditorTest
         Assert.False(Services.GetRequiredService<IEditorAppState>().IsSolutionPending("sample-shop"));
     }
 
-    [Fact] // job 17: another call of the same name (in any case) is refused
+    [Fact] // another call of the same name (in any case) is refused
     public void Save_NameOfAnotherCall_IsRefused()
     {
         var cut = OpenDialog(new BasementCallEditModel { Name = "getcustomers ", Function = "Basement:GetClients()", BasementDomain = "ShopDb", BasementDomainIdentifier = "dbo" });

@@ -8,7 +8,7 @@ namespace Silver.Blazor.Editor.Tests;
 /// <summary>The URI announcements and the data-storage rule of file properties.</summary>
 public class ServiceRuleTests : EditorTest
 {
-    [Fact] // job 3
+    [Fact]
     public void AppUriUpdate_HandsEachSubscriberItsUriInfo()
     {
         var uris = Services.GetRequiredService<IAppUriUpdate>();
@@ -32,7 +32,7 @@ public class ServiceRuleTests : EditorTest
         }, got);
     }
 
-    [Fact] // job 18
+    [Fact]
     public void DataStorage_IsThePropertyAFileServerUploaderPointsAt()
     {
         var storage = Services.GetRequiredService<IBaseModelDataStorageService>();
@@ -42,7 +42,7 @@ public class ServiceRuleTests : EditorTest
         Assert.True(storage.IsDataStorage(Solution.BaseEntities[0], "PhotoPath"));
     }
 
-    [Theory] // job 18: only an uploader that stores on the file server counts
+    [Theory] // only an uploader that stores on the file server counts
     [InlineData("SilverFileUploader", "Database")]
     [InlineData("SilverTextBox", "FileServer")]
     public void DataStorage_NeedsAFileServerUploader(string control, string storageType)

@@ -22,7 +22,7 @@ public class SolutionDropdownTests : EditorTest
     private static void Choose<T>(IRenderedComponent<T> cut, string text) where T : IComponent
         => cut.FindAll("li.e-list-item").First(li => li.TextContent.Trim().StartsWith(text)).Click();
 
-    [Fact] // job 20
+    [Fact]
     public void ControllerDropDown_ListsControllersAndRaisesEntityAndIcon()
     {
         string entityName = null, icon = null;
@@ -39,7 +39,7 @@ public class SolutionDropdownTests : EditorTest
         Assert.Contains("StaffController", cut.Find("button.e-ddl-value").TextContent);
     }
 
-    [Fact] // job 20: a single controller is chosen by itself and shown bold
+    [Fact] // a single controller is chosen by itself and shown bold
     public void ControllerDropDown_SingleControllerChosenByItself()
     {
         string value = null, entityName = null;
@@ -53,7 +53,7 @@ public class SolutionDropdownTests : EditorTest
         Assert.Empty(cut.FindAll(".e-ddl"));
     }
 
-    [Fact] // job 28
+    [Fact]
     public void CardDropDown_RequiredPicksFirstCardOfTheEntity()
     {
         var cards = Solution.SolutionConfigurations.BusinessEntityCards;
@@ -73,7 +73,7 @@ public class SolutionDropdownTests : EditorTest
         Assert.Same(cards[1], selected);
     }
 
-    [Fact] // job 28: the chosen card is raised once, not again on each pass of the parameters, which keep the css class
+    [Fact] // the chosen card is raised once, not again on each pass of the parameters, which keep the css class
     public void CardDropDown_RaisesTheChosenCardOnce()
     {
         var card = Solution.SolutionConfigurations.BusinessEntityCards[1];
@@ -88,7 +88,7 @@ public class SolutionDropdownTests : EditorTest
         Assert.Contains("w-100", cut.Find("span.e-combobox").ClassName);
     }
 
-    [Theory] // job 28: an entity without cards, or no entity
+    [Theory] // an entity without cards, or no entity
     [InlineData("Order")]
     [InlineData(null)]
     public void CardDropDown_NoCardShowsMessageWithLinkToCreateOne(string entity)
@@ -102,7 +102,7 @@ public class SolutionDropdownTests : EditorTest
         Assert.EndsWith("/Editor/sample-shop/Cards", Services.GetRequiredService<NavigationManager>().Uri);
     }
 
-    [Fact] // job 30
+    [Fact]
     public void TableColumnDropDown_ListsColumnsWithTypeAndRaisesChoice()
     {
         string chosen = null;
@@ -117,7 +117,7 @@ public class SolutionDropdownTests : EditorTest
         Assert.Equal("Phone", chosen);
     }
 
-    [Fact] // job 32
+    [Fact]
     public void BasementCallSelector_FiltersByNameOrFunctionAndRaisesChoice()
     {
         string value = null;
@@ -135,7 +135,7 @@ public class SolutionDropdownTests : EditorTest
         Assert.Equal(("Basement:GetCustomers(@CompanyId)", 1), (value, changed));
     }
 
-    [Theory] // job 32: a typed basement call that does not exist offers the save dialog
+    [Theory] // a typed basement call that does not exist offers the save dialog
     [InlineData("Basement:NewCall(@Id)", true)]
     [InlineData("Basement:GetOrders(@CustomerId)", false)]
     [InlineData("Basement:Count(@Id)", true)] // only a part of an existing call
@@ -152,7 +152,7 @@ public class SolutionDropdownTests : EditorTest
         Assert.Equal(typed, cut.Find(".e-dialog input.e-textbox").GetAttribute("value"));
     }
 
-    [Fact] // job 33
+    [Fact]
     public void LookupDropDown_ListsLookupsAndRaisesChoice()
     {
         string value = null;
@@ -164,7 +164,7 @@ public class SolutionDropdownTests : EditorTest
         Assert.Equal("CustomerStatus", value);
     }
 
-    [Theory] // job 33: excluded lookups are left out of the dropdown and the combobox, not out of the solution
+    [Theory] // excluded lookups are left out of the dropdown and the combobox, not out of the solution
     [InlineData(true, "button.e-ddl-value")]
     [InlineData(false, "span.e-ddl-icon")]
     public void LookupDropDown_LeavesOutExcluded(bool required, string opener)

@@ -19,7 +19,7 @@ public class UiEditorTests : EditorTest
         component.FindAll("li.e-list-item").First(li => li.TextContent.Trim() == text).Click();
     }
 
-    [Fact] // job 19
+    [Fact]
     public void BorderingInput_PreviewFollowsSidesStyleColourAndRadius()
     {
         var bordering = new Bordering();
@@ -40,7 +40,7 @@ public class UiEditorTests : EditorTest
         Assert.Contains("border-top-left-radius: 20px;", preview);
     }
 
-    [Fact] // job 19: a width or radius for all sides replaces the sides
+    [Fact] // a width or radius for all sides replaces the sides
     public void Bordering_AllAndRadiusReplaceSidesAndCorners()
     {
         var bordering = new Bordering();
@@ -55,7 +55,7 @@ public class UiEditorTests : EditorTest
         Assert.Equal("border: 1em solid #000; border-radius: 50%;", bordering.GetStyleString());
     }
 
-    [Fact] // job 25
+    [Fact]
     public void Knob_RangeAndNumberBoxRaiseValue()
     {
         var values = new List<decimal>();
@@ -74,7 +74,7 @@ public class UiEditorTests : EditorTest
         Assert.Equal(new[] { 45m, 30m }, values);
     }
 
-    [Fact] // job 25: a number box that holds no number hands nothing on
+    [Fact] // a number box that holds no number hands nothing on
     public void Knob_NumberBoxIgnoresTextThatIsNoNumber()
     {
         var values = new List<decimal>();
@@ -88,7 +88,7 @@ public class UiEditorTests : EditorTest
         Assert.Equal(new[] { 60m }, values);
     }
 
-    [Fact] // job 34
+    [Fact]
     public void SpacingInput_SideChangesRaiseAndAllDisablesSides()
     {
         var spacing = new Spacing();
@@ -107,7 +107,7 @@ public class UiEditorTests : EditorTest
         Assert.True(cut.FindComponents<SizingInput>()[0].Find("input.e-numerictextbox").HasAttribute("disabled"));
     }
 
-    [Fact] // job 34: a grid track with an auto unit has no value
+    [Fact] // a grid track with an auto unit has no value
     public void SizingInput_GridAutoUnitHidesValue()
     {
         var sizing = new Sizing { Type = "auto" };
@@ -122,7 +122,7 @@ public class UiEditorTests : EditorTest
         Assert.Single(cut.FindAll("input.e-numerictextbox"));
     }
 
-    [Fact] // job 21
+    [Fact]
     public void Tooltips_ShowTextAndNotificationOnlyWhenShown()
     {
         var tooltip = RenderWithSolution<TooltipComponent>(p => p
@@ -137,7 +137,7 @@ public class UiEditorTests : EditorTest
         Assert.Equal("Copied", note.Find("span.tooltip-span").TextContent);
     }
 
-    [Fact] // job 24
+    [Fact]
     public void IconPicker_SearchFilterAndPickVariant()
     {
         string picked = null;
@@ -162,7 +162,7 @@ public class UiEditorTests : EditorTest
         Assert.Empty(cut.FindAll(".e-dialog"));
     }
 
-    [Fact] // job 35
+    [Fact]
     public void UnderDevelopment_ShowsBanner()
         => Assert.Contains("Under Development!", RenderWithSolution<UnderDevelopment>().Markup);
 }
